@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Artillery : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

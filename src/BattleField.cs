@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BattleField : MonoBehaviour
+{
+	public Transform[] startPoints;
+	public Transform startCameraPositionTransform;
+	public Transform objectToLookCameraTransform;
+	public GameObject spawnZoneGO;
+	public GameObject[] sandboxSpawnZoneGOs;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ChooseEnemyOrUpgradesMenu : MonoBehaviour {
+
+    void OnEnable () {
+
+    }
+	
+	void UpdateInfo()
+    {
+
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+[CreateAssetMenu(fileName = "CountOfEarnedMoneyAchievement", menuName = "Data/Achievements/Count Of Earned Money Achievement", order = 0)]
+public class CountOfEarnedMoneyAchievement : Achievement
+{
+    public float moneyCount;
+    private void AddValue()
+    {
+        if (info.Completed == false)
+        {
+            if(PlayerData.instance.earnedGoldForAchievement >= moneyCount)
+            {
+                info.Value += 1;
+
+                if (info.Value >= requireActionCount)
+                {
+                    info.Completed = true;
+                    info.GiveRewardToPlayer = true;
+                    AchievementCompleted(this);
+                }
+            }
+        }
+    }
+    public override void Listen()
+    {
+        if (PlayerData.instance != null && info.Completed == false)
+        {
+            PlayerData.instance.OnAddMoney += AddValue;
+        }
+    }
+
+    public override void Unlisten()
+    {
+        if (PlayerData.instance != null)
+        {
+            PlayerData.instance.OnAddMoney -= AddValue;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class CrossPromoData
+{
+    public static bool isCrossShowed = false;
+}

@@ -1,0 +1,90 @@
+/*
+ * Builds the achievements list from PlayerData's achievementsData. Init must run first to create
+ * the entry list and size the container. Each enable, and each reward claim, destroys the old
+ * entries and creates one entry per achievement. Entries with an unclaimed reward come first, then
+ * completed ones, then those in progress. Each entry gets its localized text, progress and reward,
+ * and a reference back to this menu so it can trigger the rebuild.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GUIAchievementsMenu : MonoBehaviour
+{
+	public Transform achievementsContainer;
+
+	public GameObject achievementEntryPrefab;
+
+	private List<GameObject> instanceatedObjects;
+
+	private AchievementsData achievementsData;
+
+	public Sprite[] possibleSprites;
+
+	/// <summary>
+	/// Must run before the object is enabled, because SetupAchievementsContainer uses the list and
+	/// data set here.
+	/// </summary>
+	public void Init()
+	{
+		instanceatedObjects = new List<GameObject>();
+		achievementsData = PlayerData.instance.achievementsData;
+		RectTransform component = achievementsContainer.GetComponent<RectTransform>();
+		// Moves the container's bottom edge down 250 units per achievement, so 8 achievements give
+		// an offset of -2000.
+		component.offsetMin = new Vector2(component.offsetMin.x, (float)achievementsData.achievements.Length * -250f);
+	}
+
+	public void OnEnable()
+	{
+		SetupAchievementsContainer();
+	}
+
+	public void OnDisable()
+	{
+	}
+
+	public void SetupAchievementsContainer()
+	{
+		ClearAchievementsContainers();
+		FillAchievementsContainer();
+	}
+
+	private void FillAchievementsContainer()
+	{
+		for (int i = 0; i < instanceatedObjects.Count; i++)
+		{
+			Object.Destroy(instanceatedObjects[i]);
+		}
+		instanceatedObjects.Clear();
+		Achievement[] achievements = achievementsData.achievements;
+		// Descending order on bools puts true first. OrderBy is stable, so achievements keep their
+		// asset order within each group.
+		foreach (Achievement item in from s in achievements
+			orderby s.info.GiveRewardToPlayer descending, s.info.Completed descending
+			select s)
+		{
+			GameObject gameObject = Object.Instantiate(achievementEntryPrefab, achievementsContainer, false);
+			GUIAchievementEntry component = gameObject.GetComponent<GUIAchievementEntry>();
+			component.AchievementText = MonoSingleton<LocalizationService>.Instance.GetTextByKey(item.localizationKeyDescription);
+			component.AchievementNameText = MonoSingleton<LocalizationService>.Instance.GetTextByKey(item.localizationKeyName);
+			component.Avatar.sprite = item.sprite;
+			// Shows progress as a fraction, for example "3/5", which also sets the slider to 0.6.
+			component.AchievementCountText = item.info.Value + "/" + item.RequireActionCount;
+			component.ProgressSlider.value = (float)item.info.Value / (float)item.RequireActionCount;
+			component.SetAchievementState(item, this);
+			component.GoldText = item.rewardMoney.ToString();
+			instanceatedObjects.Add(gameObject);
+		}
+	}
+
+	private void ClearAchievementsContainers()
+	{
+		for (int i = 0; i < instanceatedObjects.Count; i++)
+		{
+			Object.Destroy(instanceatedObjects[i]);
+		}
+		instanceatedObjects.Clear();
+	}
+}

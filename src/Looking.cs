@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Looking : MonoBehaviour {
+    void Update()
+    {
+        gameObject.transform.LookAt(Camera.main.transform);
+    }
+}

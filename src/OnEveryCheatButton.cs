@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class OnEveryCheatButton : MonoBehaviour
+{
+
+    void Start()
+    {
+        gameObject.SetActive(Debug.isDebugBuild);
+    }
+}

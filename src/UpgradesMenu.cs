@@ -1,0 +1,145 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UpgradesMenu : MonoBehaviour
+{
+	public UpgradesUIElement[] elements;
+
+	private Country tempC;
+
+    public System.Action<int> OnMaxUpgradeLevel;
+    public System.Action<int> OnUpgradeCheckMinLevel;
+
+    void Start()
+	{
+		SetStartInfo();
+	}
+
+	void SetStartInfo()
+	{
+		for (int u = 0; u < elements.Length; u++)
+		{
+			elements[u].id = u;
+            elements[u].SetStartInfo();
+		}
+	}
+
+
+    void OnEnable()
+	{
+		MenuController.instance.UpdateMoneyTexts();
+		UpdateInfo();
+	}
+
+
+	public void UpdateInfo()
+	{
+		tempC = PlayerData.instance.countrys[PlayerData.instance.selectedCountry];
+		for (int u = 0; u < elements.Length; u++)
+		{
+			bool isAvailableMachine = tempC.possibleVehicles[u].levelToAvailable <= PlayerData.instance.currentMaxLevel;
+			elements[u].lockImage.SetActive(!isAvailableMachine);
+			if (!isAvailableMachine)
+			{
+				elements[u].lockInfoText.text = string.Format(MonoSingleton<LocalizationService>.Instance.GetTextByKey("Text.UnlockUnit"), tempC.possibleVehicles[u].levelToAvailable);
+            }
+
+            elements[u].nameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(tempC.possibleVehicles[u].name).ToUpper();
+            elements[u].avatarImage.sprite = tempC.possibleVehicles[u].avatarSprite;
+
+            for (int p = 0; p < elements[u].upgradeParamElements.Length; p++)
+			{
+				float startVal = tempC.possibleVehicles[u].startParams[p];
+				if(p == 3)
+				{
+					startVal *= 60;
+				}
+
+				
+				float incrementValue = startVal / 20f;
+
+				incrementValue = Round(incrementValue);
+
+
+				elements[u].upgradeParamElements[p].paramNameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.instance.upgradeParams[p].name).ToUpper(); 
+
+				float upgradedVal = startVal + tempC.possibleVehicles[u].upgrades[p] * incrementValue;
+
+				upgradedVal = Round(upgradedVal);
+				elements[u].upgradeParamElements[p].curValueParamText.text = upgradedVal.ToString();
+
+				string sign = incrementValue > 0 ? "+" : string.Empty;
+				elements[u].upgradeParamElements[p].incrementValueParamText.text = sign + incrementValue.ToString();
+
+				int price = (int) ((incrementValue) * PlayerData.instance.upgradeParams[p].increment * 10);
+				if(p == 3)
+				{
+					price = price / 60;
+				}
+				elements[u].upgradeParamElements[p].price = price;
+				elements[u].upgradeParamElements[p].upgradeCostText.text = price.ToString();
+				elements[u].upgradeParamElements[p].isButtonAvailable = price <= PlayerData.instance.gold;
+
+				if (!elements[u].upgradeParamElements[p].isButtonAvailable)
+				{
+                    elements[u].upgradeParamElements[p].SetImage(0.6f);
+                }
+                else
+				{
+                    elements[u].upgradeParamElements[p].SetImage(1f);
+                }
+				
+				float textNext = startVal + (tempC.possibleVehicles[u].upgrades[p]+1)
+				                 * incrementValue;
+				
+				textNext = Round(textNext);
+			}
+		}
+	}
+
+	private float Round(float val)
+	{
+		if (val % 1 != 0)
+		{
+			return val + 1 - val % 1;
+		}
+		return val;
+	}
+
+	public void OnUpgradeButtonClick(int vehicleId, int paramId, int price)
+	{
+		int priceToAdd = price;
+		tempC.spendedMoneyForUpgrades += priceToAdd;
+		PlayerData.instance.AddMoney(-priceToAdd);
+
+		MenuController.instance.UpdateMoneyTexts();
+
+		tempC.possibleVehicles[vehicleId].upgrades[paramId]++;
+
+		UpdateInfo();
+		PlayerData.instance.SaveData();
+
+		int maxLevel = 0;
+
+		for (int i = 0; i < tempC.possibleVehicles[vehicleId].upgrades.Length; i++)
+		{
+			maxLevel += tempC.possibleVehicles[vehicleId].upgrades[i];
+		}
+
+        OnMaxUpgradeLevel?.Invoke(maxLevel);
+
+		int minLevelToVehicel = 0;
+		{
+			for (int i = 0; i < tempC.possibleVehicles[vehicleId].upgrades.Length; i++)
+			{
+				if(tempC.possibleVehicles[vehicleId].upgrades[i] > minLevelToVehicel)
+				{
+					minLevelToVehicel = tempC.possibleVehicles[vehicleId].upgrades[i];
+				}
+			}
+		}
+        OnUpgradeCheckMinLevel?.Invoke(minLevelToVehicel);
+
+	}
+
+}
