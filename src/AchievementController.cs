@@ -7,19 +7,19 @@ using System.Collections.Generic;
 
 public class AchievementController : IAchievementsController
 {
-    readonly Dictionary<string, Achievement> achievements;
+    readonly Dictionary<string, GameServices.Achievement> achievements;
 
     public AchievementController()
     {
-        achievements = new Dictionary<string, Achievement>()
+        achievements = new Dictionary<string, GameServices.Achievement>()
         {
-            { AchievementsName.Ach1, new Achievement {GooglePlayServiceId = "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_1",GameCenterId = "ach1" } },
-            { AchievementsName.Ach2, new Achievement {GooglePlayServiceId = "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_2",GameCenterId = "ach2" } }
+            { AchievementsName.Ach1, new GameServices.Achievement {GooglePlayServiceId = "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_1",GameCenterId = "ach1" } },
+            { AchievementsName.Ach2, new GameServices.Achievement {GooglePlayServiceId = "YOUR_GOOGLE_PLAY_ACHIEVEMENT_ID_2",GameCenterId = "ach2" } }
             
         };
     }
 
-    public bool TryGetAchievement(string achievementId, out Achievement foundAchievement)
+    public bool TryGetAchievement(string achievementId, out GameServices.Achievement foundAchievement)
     {
         return achievements.TryGetValue(achievementId, out foundAchievement);
     }

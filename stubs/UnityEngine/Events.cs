@@ -1,0 +1,24 @@
+// Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent): plain listener lists, invoked in order.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public class UnityEvent
+    {
+        // Not [NonSerialized]: Instantiate copies it and rebinds listeners that target cloned objects.
+        List<UnityAction> calls = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) => calls.Add(call);
+        public void RemoveListener(UnityAction call) => calls.Remove(call);
+        public void RemoveAllListeners() => calls.Clear();
+
+        public void Invoke()
+        {
+            foreach (var c in calls.ToArray()) c();
+        }
+    }
+}
