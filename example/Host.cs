@@ -10,7 +10,8 @@ using UnityEngine.UI;
 public static class Host
 {
     public const float Dt = 1f / 30f;
-    public const string Identifier = "com.zalteza.minibattle";
+    // Read by Start; URLButton, CrossPromoBanner and GMSocialButtons parse it (company = second part).
+    public static string Identifier = "com.zalteza.minibattle";
     public static string BannerUrl;
 
     public static void Start(bool debugBuild = false, int? seed = null, string prefsPath = "prefs.txt", string bannerUrl = null)
@@ -33,9 +34,21 @@ public static class Host
         Frames(3);
     }
 
+    // Frames at the fixed step; each also lets a millisecond of real time pass for downloads (WWW).
     public static void Frames(int n)
     {
-        for (int i = 0; i < n; i++) Engine.Step(Dt);
+        for (int i = 0; i < n; i++)
+        {
+            Engine.Step(Dt);
+            System.Threading.Thread.Sleep(1);
+        }
+    }
+
+    // Loads a registered scene ("menu", "loading" or "game") as SceneManager.LoadScene does; runs the load and Start frames.
+    public static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Frames(2);
     }
 
     // Runs the onClick of the active, interactable button named so, then one frame.

@@ -42,6 +42,7 @@ static class Program
                 });
             }
             catch (FormatException) { Console.WriteLine("bad number in: " + line); }
+            catch (Exception e) { Console.WriteLine("error: " + e); }
             Print(Host.Sounds());
         }
         Host.Quit();

@@ -460,9 +460,7 @@ public class PlayerData : MonoBehaviour
     {
         playerLevel++;
 
-        // The rank title and avatar are chosen with the new level as index, so reaching level 2
-        // shows ranksSever[2] and avatars[2].
-        PoppupController.instance.poppup.ShowRank(GetRunkTitleForSever(playerLevel), "you reached new rank".ToUpper(), avatars[playerLevel]);
+        PoppupController.instance.poppup.ShowRank(GetRunkTitleForSever(playerLevel - 1), "you reached new rank".ToUpper(), avatars[playerLevel - 1]);
         
         
         

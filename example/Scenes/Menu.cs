@@ -32,7 +32,7 @@ static partial class Scenes
         am.clips = new[] { "SoldierDeath", "tap", "GetAchive", "buyupgrade", "win", "TankExplosion", "fail", "Spawn" }.Select(Clip).ToArray();
         am.attackSounds = Enum.GetNames(typeof(TypeForSound)).Select(n => Clip("Shot" + n)).ToArray();
         float[] dist = { 30, 80, 1e6f }, vol = { 1f, 0.6f, 0.3f };
-        am.distancedAudios = Arr(3, i => new DistancedAudioSource { audioSource = Src(t, "Distanced" + dist[i]), distance = dist[i], volume = vol[i] });
+        am.distancedAudios = Arr(3, i => new DistancedAudioSource { audioSource = Src(t, new[] { "Near", "Mid", "Far" }[i]), distance = dist[i], volume = vol[i] });
         am.vehicleAuidoSources = new[] { "TankEngine", "PlaneEngine" }.Select(n => new VehicleEngineAudioSource { audioSource = Src(t, n, n, true), maxVolume = 1 }).ToArray();
         am.sirena = Src(t, "Siren", "Siren");
         am.screamSource = Src(t, "Screams");
