@@ -17,6 +17,7 @@ static class Program
                 case "--seed": seed = int.Parse(args[++i]); break;
                 case "--prefs": prefs = args[++i]; break;
                 case "--banner-url": banner = args[++i]; break;
+                case "--identifier": Host.Identifier = args[++i]; break;
                 default: Console.Error.WriteLine("unknown option " + args[i]); return;
             }
         }

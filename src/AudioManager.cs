@@ -211,6 +211,7 @@ public class AudioManager : MonoBehaviour {
                         distancedAudios[y].audioSource.PlayOneShot(clips[i]);
                         distancedAudios[y].audioSource.volume = distancedAudios[y].volume;
                         isFind = true;
+                        break;
                     }
                 }
                 if(isFind == true)
@@ -235,6 +236,7 @@ public class AudioManager : MonoBehaviour {
                         distancedAudios[y].audioSource.PlayOneShot(clips[i]);
                         distancedAudios[y].audioSource.volume = distancedAudios[y].volume;
                         isFind = true;
+                        break;
                     }
                 }
                 if (isFind == true)

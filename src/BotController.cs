@@ -188,7 +188,7 @@ public class BotController : MonoBehaviour
                         {
                             if (levelinfo.availableUnits.Contains(PlayerData.instance.countrys[contryID].possibleVehicles[i].
                                 prefab.GetComponent<Bot>().botName) &&
-                                point > PlayerData.instance.countrys[contryID].possibleVehicles[i].pointsCost)
+                                point >= PlayerData.instance.countrys[contryID].possibleVehicles[i].pointsCost)
                             {
                                 availablePointsUnits.Add(i);
                             }
@@ -473,6 +473,7 @@ public class BotController : MonoBehaviour
     }
     public void FindLoser(TeamInfo team)
     {
+        GameController.instance.isStartBattle = false;
         teamsInfos[0].StopAllBot();
         teamsInfos[1].StopAllBot();
         switch (PlayerData.instance.gameType)
@@ -557,5 +558,6 @@ public class BotController : MonoBehaviour
             GameController.instance.countVehicles[GameController.instance.curSandboxPoint, int.Parse(bot.name[0].ToString())]--;
             Destroy(bot.gameObject);
         }
+        teamsInfos[GameController.instance.curSandboxPoint].totalTanksHealth = 0;
     }
 }

@@ -31,7 +31,7 @@ public class CameraMove : MonoBehaviour
 
 		currentLocation = GameController.instance.missionController.currentlevel.selectedLocationId;
 		
-		if(MenuController.instance.GetGameType() == GameType.Mission){
+		if(MenuController.instance.GetGameType() == GameType.Deafult){
 			index = currentLocation;
 		}else if(MenuController.instance.GetGameType() == GameType.Sandbox){
 			index = GameController.instance.locationController.selectedLocationId;

@@ -44,6 +44,7 @@ public class ChooseArmyMenu : MonoBehaviour
         SetStartInfo();
 		selectedElementId = -1;
         PlayerData.instance.selectedCountry = 2;
+        UpdateInfo();
     }
 
     private void SetStartInfo()

@@ -14,7 +14,7 @@ public class ChooseSideMenu : MonoBehaviour {
         for (int i = 0; i < elements.Length; i++)
         {
             elements[i].id = i;
-            elements[i].nameText.text = PlayerData.instance.countrys[i].name;
+            elements[i].nameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.instance.countrys[i].name);
         }
     }
 

@@ -429,13 +429,12 @@ public class GameController : MonoBehaviour
 		int levelId = PlayerData.instance.selectedLevel;
 
 		Country country = PlayerData.instance.countrys[countryId];
-		RewardForLevel rewardForLevel = PlayerData.instance.rewardForLevel[levelId];
 
 		switch (PlayerData.instance.gameType)
 		{
 			case GameType.Deafult:
 				{
-					reward = isWin ? rewardForLevel.winReward : 0;
+					reward = isWin ? PlayerData.instance.rewardForLevel[levelId].winReward : 0;
 					break;
 				}
 			case GameType.Sandbox:

@@ -34,6 +34,7 @@ public class MenuController : MonoBehaviour
     private void Start()
     {
         AudioManager.instance.PlayMenuBackgroundSound();
+        UpdateMoneyTexts();
 
         MIBEVO_Show.IncentivizedComplited += GetEarnedMoney;
         MIBEVO_Show.InterstitialCompleted += GetEarnedMoney;

@@ -20,7 +20,7 @@ static partial class Scenes
         var move = cc.cameraMove = camGo.Add<CameraMove>();
         orbit.camera = cam;
         move.cameraOrbit = orbit;
-        move.maxValue = Arr(2, i => new MaxValue { maxHRMove = 30, maxHLMove = 30, maxVUMove = 50, maxVDMove = 20 });
+        move.maxValue = Arr(2, i => new MaxValue { maxHRMove = 30 - 10 * i, maxHLMove = 30, maxVUMove = 50, maxVDMove = 20 });
         var light = Go("Light", null, true, 0, 30, 0).Add<Light>();
 
         // Locations: 0 the test one at the origin, 1 the back yard. Each has one battlefield.

@@ -223,8 +223,9 @@ static partial class Scenes
             Set(c, "NumberDayText", Txt(c.transform, "Day"));
             Set(c, "CoundRewardText", Txt(c.transform, "Amount"));
             Set(c, "RewardImage", Img(c.transform, "Image"));
-            Set(c, "CurrentRewardImage", Img(c.transform, "Today"));
-            Set(c, "GetRewardImage", Img(c.transform, "Claimed"));
+            var marks = new[] { "Today", "Claimed" }.Select(n => { var x = Img(c.transform, n); Txt(x.transform, "Mark", n.ToUpper()); return x; }).ToArray();
+            Set(c, "CurrentRewardImage", marks[0]);
+            Set(c, "GetRewardImage", marks[1]);
             return c;
         });
         var gp = sdr.panelGetReward = Ui("Today", mt[11]).Add<DailyRewardPanelGetReward>();

@@ -71,7 +71,7 @@ namespace GameServices
             for (int i = 0; i < otherScores.Length; i++)
             {
                 fakeLeaderboard.currentScores[i] = otherScores[i];
-                if (otherScores[i].value < scores && otherScores[i].rank > myRank)
+                if (otherScores[i].value < scores && (myRank < 0 || otherScores[i].rank < myRank))
                 {
                     myRank = otherScores[i].rank;
                 }

@@ -63,10 +63,13 @@ namespace UnityEngine
         internal static IEnumerable<T> Live<T>() where T : class
             => objects.Where(o => o && !o.IsAsset && o.activeInHierarchy).SelectMany(o => o.components).Where(c => c).OfType<T>();
 
+        // As Unity unloads a scene: every behaviour gets OnDisable while the scene's objects still live, then all are destroyed.
         public static void LoadNow(string name)
         {
-            foreach (var go in objects.ToList())
-                if (go && go.tr.parentTr == null && !go.dontDestroy && !go.prefabRoot) DestroyNow(go);
+            var dying = objects.Where(go => go && go.tr.parentTr == null && !go.dontDestroy && !go.prefabRoot).ToList();
+            foreach (var b in behaviours.ToList())
+                if (b && b.enableCalled && dying.Contains(b.transform.root.gameObject)) { b.enableCalled = false; Call(b, "OnDisable", null); }
+            foreach (var go in dying) DestroyNow(go);
             objects.RemoveAll(o => !o);
             activeScene = name;
             levelLoadTime = Time.time;
