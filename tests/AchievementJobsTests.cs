@@ -132,6 +132,7 @@ public class AchievementJobsTests
         }
         Assert.Null(Popup());
         Assert.Empty(GameController.instance.settingsForPopUps);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
@@ -224,5 +225,6 @@ public class AchievementJobsTests
         Assert.All(handlers, h => Assert.True((UnityEngine.Object)h.Target));
         Assert.Null(PlayerData.instance.CompleteLastMissionAction);
         Assert.Null(PlayerData.instance.countrys[2].OnAddWinCount);
+        Assert.Empty(Engine.Errors);
     }
 }
