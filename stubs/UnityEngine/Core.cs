@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -57,7 +56,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.Live<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Engine.Live<Object>().FirstOrDefault(type.IsInstanceOfType);
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -188,7 +186,6 @@ namespace UnityEngine
             get => isEnabled;
             set { if (isEnabled == value) return; isEnabled = value; Engine.Refresh(this); }
         }
-        public bool isActiveAndEnabled => enableCalled;
         internal bool EnabledFlag { get => isEnabled; set => isEnabled = value; }
     }
 
@@ -203,13 +200,7 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(c => c == routine);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(c => c.owner == this && c.Root == routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.owner == this && c.method == methodName);
-        public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
-        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = -1 });
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-            => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
+        public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Time.time + time });
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -227,7 +218,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform parentTr;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -251,12 +242,6 @@ namespace UnityEngine
         public Transform root => parentTr == null ? this : parentTr.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-        public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
-        public void SetSiblingIndex(int index) { if (parentTr == null) return; parentTr.children.Remove(this); parentTr.children.Insert(Math.Min(index, parentTr.children.Count), this); }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
 
         public Transform Find(string path)
         {
@@ -320,7 +305,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Vector3 point) => LookAt(point, Vector3.up);
@@ -348,7 +332,6 @@ namespace UnityEngine
         }
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
             => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
     }
 
     public sealed class RectTransform : Transform
@@ -364,7 +347,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -377,12 +359,6 @@ namespace UnityEngine
         readonly Func<bool> predicate;
         public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -410,9 +386,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - Engine.levelLoadTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }
@@ -421,12 +394,9 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get; set; }
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) { Engine.Errors.Add(message?.ToString()); Console.WriteLine("Error: " + message); }
-        public static void LogException(Exception e) => LogError(e);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
@@ -435,11 +405,8 @@ namespace UnityEngine
     {
         public static string identifier { get; set; } = "";
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-        public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static void OpenURL(string url) { OpenedUrls.Add(url); Console.WriteLine("OpenURL: " + url); }
-        public static void Quit() => Engine.Quit();
     }
 
     public static class SleepTimeout
@@ -453,7 +420,6 @@ namespace UnityEngine
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static float dpi => 160f;
     }
 
     public struct LayerMask
@@ -462,14 +428,11 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName) => Array.IndexOf(Engine.layers, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Engine.layers[layer] ?? "" : "";
-        public static int GetMask(params string[] names) => names.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | 1 << i);
     }
 
     public class TextAsset : Object
     {
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
         public TextAsset(string text) { this.text = text; }
     }
 
@@ -504,7 +467,7 @@ namespace UnityEngine
                     if (p.Length < 3) continue;
                     var v = Unescape(p[2]);
                     var c = System.Globalization.CultureInfo.InvariantCulture;
-                    values[Unescape(p[0])] = p[1] == "int" ? int.Parse(v, c) : p[1] == "float" ? float.Parse(v, c) : (object)v;
+                    values[Unescape(p[0])] = p[1] == "int" ? int.Parse(v, c) : (object)v;
                 }
             }
         }
@@ -512,19 +475,16 @@ namespace UnityEngine
         static string Unescape(string s) => s.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\");
 
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value ?? "";
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
         public static void Save()
         {
             if (path == null) return;
             var c = System.Globalization.CultureInfo.InvariantCulture;
-            File.WriteAllLines(path, values.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "int" : kv.Value is float ? "float" : "string")
+            File.WriteAllLines(path, values.Select(kv => Escape(kv.Key) + "\t" + (kv.Value is int ? "int" : "string")
                 + "\t" + Escape(Convert.ToString(kv.Value, c))));
         }
     }
@@ -558,7 +518,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.pendingScene = sceneName;
-        public static void LoadScene(int sceneBuildIndex) => Engine.pendingScene = Engine.sceneNames[sceneBuildIndex];
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var op = new AsyncOperation { scene = sceneName };

@@ -25,7 +25,6 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int deferDepth;
         internal static string pendingScene, activeScene = "";
-        internal static float levelLoadTime;
 
         // Errors logged and exceptions thrown by scripts since the last Reset.
         public static readonly List<string> Errors = new List<string>();
@@ -34,7 +33,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float due, repeat;
+            public float due;
         }
 
         static Engine()
@@ -72,7 +71,6 @@ namespace UnityEngine
             foreach (var go in dying) DestroyNow(go);
             objects.RemoveAll(o => !o);
             activeScene = name;
-            levelLoadTime = Time.time;
             Defer(scenes[name]);
         }
 
@@ -110,7 +108,7 @@ namespace UnityEngine
             {
                 if (!inv.owner) { invokes.Remove(inv); continue; }
                 if (Time.time < inv.due || !invokes.Contains(inv)) continue;
-                if (inv.repeat > 0) inv.due += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 Call(inv.owner, inv.method, null);
             }
             foreach (var c in coroutines.ToList()) if (!c.done) Resume(c);
@@ -153,7 +151,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); deferred.Clear(); coroutines.Clear(); invokes.Clear();
             asyncLoads.Clear(); destroys.Clear(); scenes.Clear(); sceneNames.Clear(); Errors.Clear();
             pendingScene = null; activeScene = "";
-            Time.time = Time.unscaledTime = levelLoadTime = 0f;
+            Time.time = Time.unscaledTime = 0f;
             Time.timeScale = 1f;
         }
 
