@@ -17,9 +17,9 @@ public class URLButton : MonoBehaviour {
 
     void SetCompanyName()
     {
-        // The identifier up to its second dot names the company. When no case matches,
-        // companyName keeps its previous value, which is null at first and adds nothing to the URL.
-        switch(bundle.Substring(0, bundle.IndexOf('.', bundle.IndexOf('.') + 1)))
+        // The identifier up to its second dot (the whole of one with one dot) names the company. When no case
+        // matches, companyName keeps its previous value, which is null at first and adds nothing to the URL.
+        switch(bundle.Substring(0, (bundle + ".").IndexOf('.', bundle.IndexOf('.') + 1)))
         {
             case "com.evrotro":
                 companyName = "Pixel+Forge";

@@ -11,6 +11,7 @@ using GameServices;
 using GooglePlayGames;
 using Heyzap;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
@@ -131,21 +132,20 @@ public class ServicesJobsTests : System.IDisposable
     }
 
     [Fact]
-    public void InApp_ShopOpensFromMenuAndUpgradesAndPaidCallbacksLast()
+    public void InApp_ShopButtonsChangeNothingUnpaidAndPayWhenTheStorePays()
     {
         var prefs = Path.Combine(Path.GetTempPath(), "sj10-" + Path.GetRandomFileName());
         Begin(prefs: prefs);
-        Click("Back", "Shop");
-        Assert.Contains("MenuUI/Shop/Title: SHOP", Host.Screen());
-        PlayerPrefs.SetInt("money", 0);
-        Click("Back", "Play", "SideBlue", "Upgrades", "BuyTankArmor", "BuyTankArmor", "BuyTankArmor");
-        Assert.Contains("MenuUI/Shop/Gold: 0", Host.Screen());
+        Click("Back", "Shop", "Gold5000", "RemoveAds");
+        Assert.Equal((500, true), (PlayerData.instance.gold, PlayerData.instance.isNeedAds));
 
-        var shop = Object.FindObjectOfType<InAppController>();
-        shop.AddGold(1000);
-        shop.RemoveAds();
+        var unpaid = IAPButton.Store;
+        IAPButton.Store = id => true;
+        try { Click("Gold5000", "RemoveAds"); }
+        finally { IAPButton.Store = unpaid; }
+        Assert.Contains("MenuUI/Shop/Gold: 5500", Host.Screen());
         Begin(prefs: prefs);
-        Assert.Equal(1000, PlayerData.instance.gold);
+        Assert.Equal(5500, PlayerData.instance.gold);
         Assert.False(PlayerData.instance.isNeedAds);
         int shown = HZInterstitialAd.Slot.shown;
         Click("Back", "Sandbox");
@@ -223,11 +223,14 @@ public class ServicesJobsTests : System.IDisposable
     }
 
     [Fact]
-    public void Links_UnknownCompanySearchesNoPublisherAndKnownPrivacyPrefixOpens()
+    public void Links_UnknownCompanySearchesNoPublisherKnownPrivacyPrefixOpensAndOneDotIsTakenWhole()
     {
         Begin(id: "com.gamema.war");
         Click("Back", "FreeGames", "Privacy");
         Assert.Equal(new[] { "market://search?q=pub:", "http://publisher-a.example/privacy/" }, Application.OpenedUrls);
+        Begin(id: "com.zalteza");
+        Click("Back", "FreeGames");
+        Assert.Equal("market://search?q=pub:Copper+Kite", Assert.Single(Application.OpenedUrls));
     }
 
     [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using GameServices;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using VALRABEX.Plugins.DailyReward;
 using VALRABEX.Utilites;
@@ -265,8 +266,16 @@ static partial class Scenes
             Set(e, "lockGO", Img(b.transform, "Done").gameObject);
             return e;
         });
-        m[13].Add<InAppController>();
+        var shop = m[13].Add<InAppController>();
         Txt(mt[13], "Title", "SHOP");
+        foreach (var (id, gold) in new[] { ("gold_1000", 1000), ("gold_5000", 5000), ("gold_20000", 20000), ("remove_ads", 0) })
+        {
+            var b = Btn(mt[13], gold > 0 ? "Gold" + gold : "RemoveAds");
+            Txt(b.transform, "Label", gold > 0 ? gold + " GOLD" : "REMOVE ADS");
+            var iap = b.gameObject.Add<IAPButton>();
+            iap.productId = id;
+            iap.onPurchaseComplete.AddListener(gold > 0 ? () => shop.AddGold(gold) : shop.RemoveAds);
+        }
 
         Popup(ui);
         Go("AchievementController").Add<_AchievementController>();
