@@ -14,6 +14,7 @@ public class AirStrikeBooster : Booster
     public override void Embark()
     {
         PlayerData.instance.AddMoney(-price);
+        GameController.instance.UpdateGoldText();
 
         if (AudioManager.instance)
         {

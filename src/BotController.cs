@@ -32,9 +32,9 @@ public class BotController : MonoBehaviour
     }
     public void GetAllUnits()
     {
-        for (int i = 0; i < teamsInfos[0].botsTanks.Count; i++)
+        for (int i = 0; i < teamsInfos[0].botsCount; i++)
         {
-            typeOfAlly.Add((int)teamsInfos[0].botsTanks[i].typeForSound);
+            typeOfAlly.Add((int)teamsInfos[0].GetBot(i).typeForSound);
         }
     }
     public void SpawnRandomBotsInZone(TeamInfo teamInfo, int id, bool isToPlayer, int teamId, Transform startZone)

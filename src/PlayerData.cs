@@ -425,10 +425,10 @@ public class PlayerData : MonoBehaviour
 
     public void AddExp(int value)
     {
-        // Experience is added only while playerLevel is at most playerMaxLevel. At most one level
+        // Experience is added only while playerLevel is below playerMaxLevel. At most one level
         // is gained per call and the rest carries over: at level 1 the threshold is 500, so adding
         // 620 leaves 120 at level 2. Reaching exactly the threshold does not level up.
-        if (playerLevel <= playerMaxLevel) {
+        if (playerLevel < playerMaxLevel) {
             playerExp = playerExp + value;
             if (playerExp > GetExpToNextLevel()) {
                 playerExp = playerExp - GetExpToNextLevel();

@@ -1,9 +1,11 @@
 /*
- * The popup window: a title, a description, a picture and a close button. Achievements and ranks
- * show at once in the menu; in the game scene they are queued in GameController until the result,
- * which shows them one by one with ShowAchievementGain/ShowRankGain. Closing a gained popup drops
- * it from the queue and shows the next one.
+ * The popup window: a title, a description, a picture and a close button. Ranks show at once in
+ * the menu, and so do achievements unless a popup is open: then they wait here and each shows when
+ * the one before it is closed. In the game scene both are queued in GameController until the
+ * result, which shows them one by one with ShowAchievementGain/ShowRankGain. Closing a gained popup
+ * drops it from the queue and shows the next one.
  */
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +18,7 @@ public class Poppup : MonoBehaviour
     public Button closeButton;
 
     private bool isGain;
+    private readonly Queue<System.Action> waiting = new Queue<System.Action>();
 
     void Awake()
     {
@@ -39,6 +42,10 @@ public class Poppup : MonoBehaviour
         if (GameController.instance)
         {
             GameController.instance.AddNewPopup(name, description, sprite, true);
+        }
+        else if (window.activeSelf)
+        {
+            waiting.Enqueue(() => ShowAchievement(name, description, sprite));
         }
         else
         {
@@ -86,6 +93,10 @@ public class Poppup : MonoBehaviour
                 GameController.instance.settingsForPopUps.RemoveAt(0);
             }
             GameController.instance.ShowPopUp();
+        }
+        else if (waiting.Count > 0)
+        {
+            waiting.Dequeue()();
         }
     }
 

@@ -36,6 +36,17 @@ public class AchievementJobsTests
 
     static string Popup() => Host.Screen().Split('\n').FirstOrDefault(l => l.StartsWith("popup: "));
 
+    // Each popup in turn, closed to show the next, then none.
+    static void Popups(params string[] names)
+    {
+        foreach (var name in names)
+        {
+            Assert.StartsWith("popup: " + name + " |", Popup());
+            Assert.Null(Host.Click("PopupClose"));
+        }
+        Assert.Null(Popup());
+    }
+
     [Fact]
     public void BuyingUpgradesCompletesTheUpgradeKindsAndSpendingAtItsTotal()
     {
@@ -44,12 +55,24 @@ public class AchievementJobsTests
         Assert.True(Done<AllLevelUpgradeAchievement>());
         Assert.True(Done<MaxLevelUpgradeAchievement>());
         Assert.False(Done<CountOfSpendedMoneyAchievement>());
-        Assert.Contains("GetAchive x2", Host.Sounds());
-        Assert.Equal("popup: Fully equipped | Upgrade every param of a unit", Popup());
+        Assert.Equal("popup: Top gear | Upgrade a unit to the top level", Popup());
         Assert.Null(Host.Click("BuyTankArmor"));
         Assert.Equal(121, PlayerData.instance.spendedGoldForAchievement);
         Assert.True(Done<CountOfSpendedMoneyAchievement>());
         Assert.True(A<CountOfSpendedMoneyAchievement>().info.GiveRewardToPlayer);
+    }
+
+    // Achievements completed together in the menu wait their turn: each shows, with its sound, when the one
+    // before it is closed.
+    [Fact]
+    public void MenuPopupsCompletedTogetherShowOneAfterAnother()
+    {
+        Start();
+        foreach (var b in new[] { "Play", "SideBlue", "Upgrades" }) Assert.Null(Host.Click(b));
+        Host.Sounds();
+        Assert.Null(Host.Click("BuyTankArmor"));
+        Assert.Equal("sound Sfx: GetAchive\nsound Sfx: buyupgrade", Host.Sounds());
+        Popups("Big spender", "Top gear", "Fully equipped");
     }
 
     [Fact]
@@ -68,6 +91,24 @@ public class AchievementJobsTests
         Assert.False(Done<WinWithMoreThan100PTS>());
         Assert.False(Done<AllWinAtCountryAchievement>());
         Assert.False(Done<WinCountAchievement>());
+    }
+
+    // Specialist counts every unit the player placed, whichever list holds it.
+    [Fact]
+    public void SpecialistCompletesOnlyForAOneKindArmy()
+    {
+        foreach (var mixed in new[] { false, true })
+        {
+            Start();
+            Mission(1);
+            Host.Click("ArmyTank");
+            Host.Tap(540, 360);
+            Host.Tap(740, 360);
+            if (mixed) { Host.Click("ArmySoldier"); Host.Tap(640, 300); }
+            Assert.Null(Host.Click("StartBattle"));
+            CheatWin(false);
+            Assert.Equal(!mixed, Done<OnlyOneTypeOfUnits>());
+        }
     }
 
     [Fact]
@@ -124,13 +165,7 @@ public class AchievementJobsTests
         Assert.Null(Popup());
         Assert.Equal(2, GameController.instance.settingsForPopUps.Count);
         CheatWin(false);
-        var seen = new[] { "Air support", "Big spender", "Patriot", "Specialist", "Trailblazer", "New recruits", "Treasurer" };
-        foreach (var name in seen)
-        {
-            Assert.StartsWith("popup: " + name + " |", Popup());
-            Assert.Null(Host.Click("PopupClose"));
-        }
-        Assert.Null(Popup());
+        Popups("Air support", "Big spender", "Patriot", "Specialist", "Trailblazer", "New recruits", "Treasurer");
         Assert.Empty(GameController.instance.settingsForPopUps);
         Assert.Empty(Engine.Errors);
     }

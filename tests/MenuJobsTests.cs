@@ -173,6 +173,30 @@ public class MenuJobsTests
         Assert.Equal((2, 1), (P.GetPlayerLevel(), P.GetExp()));
     }
 
+    // A save at the top rank (15, 2400 exp): a mission win shows its result and keeps the rank, and the
+    // profile still opens.
+    [Fact]
+    public void AWinAtTheTopRankShowsTheResultAndKeepsTheRank()
+    {
+        var prefs = NewPrefs();
+        File.WriteAllText(prefs, "money\tint\t500\nplayerLevel\tint\t15\nplayerExp\tint\t2400\n");
+        Host.Start(seed: 1, prefsPath: prefs);
+        Go("Back", "Play", "SideBlue", "Missions", "Part1", "Mission1");
+        Host.Wait(10);
+        Go("ArmyTank");
+        Host.Tap(540, 360);
+        Host.Tap(740, 360);
+        Go("StartBattle");
+        Host.Wait(40);
+        Assert.Contains("GameUI/Win/Title: VICTORY", Host.Screen());
+        Assert.Equal((15, 2400), (P.GetPlayerLevel(), P.GetExp()));
+        Go("Menu");
+        Host.Wait(3);
+        Go("Back", "Profile");
+        Assert.Contains("MenuUI/Profile/Rank: ARMY GENERAL", Host.Screen());
+        Assert.Empty(Engine.Errors);
+    }
+
     // A debug build still starts with 500 gold and the first mission only, unless PlayerData.isDebug is set.
     [Fact]
     public void DebugBuildFirstStartKeepsTheDefaultGoldAndLevels()

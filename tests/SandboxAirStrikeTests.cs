@@ -141,7 +141,9 @@ public class SandboxAirStrikeTests
         Assert.Null(Host.Click("AirStrike"));
         TapAt(at);
         Assert.Equal((400, 1), (P.gold, raised));
-        Assert.Contains("[AirStrike] (off)", Host.Screen());
+        var s = Host.Screen();
+        Assert.Contains("[AirStrike] (off)", s);
+        Assert.Contains("GameUI/Hud/Gold: 400", s);
         Assert.Contains("AirStrikeLaunch", Host.Sounds());
         Host.Wait(1);
         Assert.All(hit[true], b => Assert.True(b.curArmor < 0));
