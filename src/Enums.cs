@@ -18,7 +18,7 @@ public enum AttackType { Bullets, Straight, Sphere, Cone }
 
 /// <summary>
 /// One value per unit kind; Bot.botName and LevelInfo.availableUnits use it, and the kind's
-/// localization key is "Unit." + the value's name.
+/// localization key is the value's name.
 /// </summary>
 public enum BotName { Soldier, Tank, Plane, AntiAircraft, Artillery }
 

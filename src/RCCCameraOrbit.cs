@@ -53,6 +53,12 @@ public class RCCCameraOrbit : MonoBehaviour
         transform = GetComponent<Transform>();
     }
 
+    void Start()
+    {
+        playerTransform = target;
+        Init();
+    }
+
     public void Init()
     {
         angles = playerTransform.rotation.eulerAngles;
@@ -155,7 +161,7 @@ public class RCCCameraOrbit : MonoBehaviour
 
     void StartSetPosition()
     {
-        Invoke("StartSetPosition", 5f);
+        isSetPositionNow = true;
     }
 
     void SetPosition()

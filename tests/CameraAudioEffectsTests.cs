@@ -120,7 +120,8 @@ public class CameraAudioEffectsTests
         Set(pc, "cameraHomeDistance", 5f);
         pc.cameraStreetDistance = 10;
 
-        Host.Axis("HorizontalTouch", 1); // RCC orbits only while dragging: its Init (playerTransform) never runs
+        Host.Frames(2); // RCC holds its start pose without a drag, orbits while dragging, then eases back
+        Host.Axis("HorizontalTouch", 1);
         Host.Frames(1);
         Hold(true);
         Host.Frames(3);
@@ -157,6 +158,7 @@ public class CameraAudioEffectsTests
         pc.DeathCamera();
         Host.Wait(3);
         Assert.Equal(-30, main.transform.position.z, 1);
+        Assert.InRange(rcc.transform.eulerAngles.y, 0, 1); // RCC eased back from 5 s on
     }
 
     [Fact]
@@ -286,11 +288,11 @@ public class CameraAudioEffectsTests
     {
         Mission(2);
         Host.Wait(10);
-        Place(640);
+        Place(540, 640, 740); // the enemy holds until hit, then drives out through the crate
         var crate = Object.FindObjectOfType<DestroyableObject>();
         var at = crate.transform.position;
-        Object.FindObjectsOfType<Bot>().First(b => b.teamId == 0).transform.position = at;
-        Host.Frames(2);
+        Host.Click("StartBattle");
+        for (int i = 0; i < 900 && crate; i++) Host.Frames(1);
         Assert.False(crate);
         var dust = GameController.instance.locationController.destroyParticlesPool.instances.Single(i => i.gameObject.activeSelf);
         Assert.Equal(at + Vector3.up, dust.transform.position);

@@ -14,10 +14,10 @@ public class MissionJobsTests
     static int Cost(Bot b) => P.countrys[b.name[0] - '0'].possibleVehicles[b.idInCountry].pointsCost;
 
     // Opens a mission from the menu with the given missions open and waits for the camera and the army menu.
-    static string Open(int mission, int maxLevel = 5, bool debug = false, int exp = 0)
+    static string Open(int mission, int maxLevel = 5, bool debug = false, int exp = 0, int seed = 1)
     {
         var prefs = Path.Combine(Path.GetTempPath(), "mj6-" + Path.GetRandomFileName());
-        Host.Start(debug, 1, prefs);
+        Host.Start(debug, seed, prefs);
         P.currentMaxLevel = maxLevel;
         P.AddExp(exp);
         foreach (var b in new[] { "Back", "Play", "SideBlue", "Missions", "Part" + (mission / 3 + 1), "Mission" + (mission + 1) })
@@ -142,6 +142,19 @@ public class MissionJobsTests
         for (int i = 0; i < 600 && Bots(holder).All(b => b.curArmor == b.maxArmor); i++) Host.Frames(1);
         Assert.All(Bots(0).Concat(Bots(1)), b => Assert.Equal(Commands.Attack, b.currentCommand));
         Assert.Contains("VICTORY", Result());
+        Assert.Empty(Engine.Errors);
+    }
+
+    // Only anti-aircraft guns aim at planes; the battle ends once they have shot the enemy's down.
+    [Fact]
+    public void AirFight_EndsAsTheAntiAircraftGunShootsThePlaneDown()
+    {
+        Open(4, seed: 2);
+        Place("Plane", 540, 360);
+        Place("AntiAircraft", 740, 360);
+        Place("Tank", 640, 360);
+        Place("Soldier", 640, 300);
+        Assert.Contains("VICTORY", Fight());
         Assert.Empty(Engine.Errors);
     }
 

@@ -15,11 +15,12 @@ static class Data
     static readonly BotType[] Types = { BotType.Solder, BotType.Tank, BotType.Fly, BotType.Zenitk, BotType.Artllery };
     static readonly int[] Cost = { 20, 40, 50, 30, 45 }, Unlock = { 0, 0, 2, 1, 3 };
     static readonly float[] Speed = { 4, 5, 0, 0, 0 };
-    // armor, defence, damage, shots per minute, range
+    // armor, defence, damage, shots per minute, range. The anti-aircraft gun reloads within a frame, as each shot
+    // goes where its target was at the last one: a plane moves a sixth of its box between two frames.
     static readonly float[][] Params =
     {
         new[] { 60f, 0.05f, 15, 40, 3 }, new[] { 120f, 0.03f, 35, 30, 4 }, new[] { 80f, 0.05f, 25, 30, 5 },
-        new[] { 90f, 0.05f, 30, 40, 6 }, new[] { 80f, 0.05f, 40, 12, 6 },
+        new[] { 90f, 0.05f, 30, 2000, 6 }, new[] { 80f, 0.05f, 40, 12, 6 },
     };
 
     static BotName[] U(params BotName[] u) => u;
@@ -78,7 +79,7 @@ static class Data
         SandBoxBattleCount = new int[3],
         possibleVehicles = Kit.Arr(5, k => new Vehicle
         {
-            prefab = BotPrefab(c, k), name = "Unit." + (BotName)k, avatarSprite = Kit.Spr(Countries[c] + (BotName)k),
+            prefab = BotPrefab(c, k), name = ((BotName)k).ToString(), avatarSprite = Kit.Spr(Countries[c] + (BotName)k),
             pointsCost = Cost[k], levelToAvailable = Unlock[k], startParams = (float[])Params[k].Clone(),
         }),
     };
@@ -136,6 +137,8 @@ static class Data
             var p = root.Add<Plane>();
             p.propellerTransforms = new[] { Kit.Go("Propeller", t, z: 1.5f).transform };
             p.propellerRotationVector = new Vector3(0, 0, 30);
+            box.center = Vector3.zero; // round the plane's middle, where guns aim, wings included
+            box.size = new Vector3(4, 2, 4);
         }
         return root;
     }

@@ -48,7 +48,7 @@ static partial class Scenes
             {
                 waves = new[] { Go("Wave1", ft, true, 0, 0, 45).transform, Go("Wave2", ft, true, 10, 0, 50).transform };
                 foreach (var w in waves) w.localEulerAngles = new Vector3(0, 180, 0);
-                var crate = Go("Crate", ft, true, 12, 0.5f, 20);
+                var crate = Go("Crate", ft, true, -6, 0.5f, 35); // on the enemy's way in, 5 ahead of its second place (z 40, 6 apart)
                 crate.layer = LayerMask.NameToLayer("Obstacle");
                 Box(crate, Vector3.zero, Vector3.one).isTrigger = true;
                 crate.Add<DestroyableObject>();
