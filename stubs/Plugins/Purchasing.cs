@@ -9,7 +9,6 @@ namespace UnityEngine.Purchasing
     [Serializable] public class OnPurchaseCompletedEvent : UnityEvent { }
     [Serializable] public class OnPurchaseFailedEvent : UnityEvent { }
 
-    [RequireComponent(typeof(Button))]
     public class IAPButton : MonoBehaviour
     {
         // The store's answer to a purchase of a product id: true when paid. This store takes no payment.
