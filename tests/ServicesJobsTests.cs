@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Threading.Tasks;
 using GameServices;
 using GooglePlayGames;
 using Heyzap;
@@ -97,7 +96,7 @@ public class ServicesJobsTests : System.IDisposable
         Begin(banner: url + "{0}/{1}.txt");
         var banner = Object.FindObjectOfType<CrossPromoBanner>();
         var canvas = banner.GetComponentInParent<Canvas>();
-        for (int i = 0; i < 300 && !canvas.enabled; i++) Host.Wait(0.1f);
+        for (int i = 0; i < 300 && !canvas.enabled; i++) { Thread.Sleep(30); Host.Wait(0.1f); }
         Assert.True(canvas.enabled);
         Assert.Equal(new[] { "/zalteza/android.txt", "/b.png" }, paths);
         Assert.Equal(4, banner.uiBannerImg.sprite.texture.width);
@@ -239,7 +238,7 @@ public class ServicesJobsTests : System.IDisposable
         var paths = new List<string>();
         using var srv = Serve("", paths, out var url);
         Begin(banner: url + "{0}/{1}.txt");
-        for (int i = 0; i < 300 && paths.Count == 0; i++) Host.Wait(0.1f);
+        for (int i = 0; i < 300 && paths.Count == 0; i++) { Thread.Sleep(30); Host.Wait(0.1f); }
         for (int i = 0; i < 20; i++) { Thread.Sleep(20); Host.Frames(1); }
         Assert.Single(paths);
         Assert.False(Object.FindObjectOfType<CrossPromoBanner>().GetComponentInParent<Canvas>().enabled);
@@ -257,7 +256,7 @@ public class ServicesJobsTests : System.IDisposable
         h.Prefixes.Add(url);
         h.Start();
         byte[] png = { 0x89, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 4, 0, 0, 0, 2 };
-        Task.Run(() =>
+        new Thread(() =>
         {
             for (int i = 0; i < 8; i++)
             {
@@ -269,7 +268,7 @@ public class ServicesJobsTests : System.IDisposable
                 c.Response.OutputStream.Write(body, 0, body.Length);
                 c.Response.Close();
             }
-        });
+        }) { IsBackground = true }.Start();
         return h;
     }
 }
