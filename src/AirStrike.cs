@@ -64,7 +64,7 @@ public class AirStrike : MonoBehaviour
 
     private bool NeedAttackUnit(Bot enemyBot)
     {
-        if (PlayerData.instance && PlayerData.instance.gameType == GameType.Mission && GameController.instance && ((GameController.instance.botController.teamsInfos[1].botsZenitk.Contains(enemyBot) ||
+        if (PlayerData.instance && GameController.instance && (PlayerData.instance.gameType == GameType.Deafult && (GameController.instance.botController.teamsInfos[1].botsZenitk.Contains(enemyBot) ||
         GameController.instance.botController.teamsInfos[1].botsTanks.Contains(enemyBot) ||
         GameController.instance.botController.teamsInfos[1].botsFly.Contains(enemyBot) ||
         GameController.instance.botController.teamsInfos[1].botsArts.Contains(enemyBot) ||
@@ -84,8 +84,10 @@ public class AirStrike : MonoBehaviour
 
     void DamageTarget(Bot enemyBot, float destroyTime)
     {
+        CancelInvoke("Deactivate");
         Invoke("Deactivate", destroyTime);
-        enemyBot.AddArmor(-damage, destroyTime);
+        if (NeedAttackUnit(enemyBot))
+            enemyBot.AddArmor(-damage, destroyTime);
     }
 
     void Deactivate()

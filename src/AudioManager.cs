@@ -86,9 +86,9 @@ public class AudioManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void LateUpdate () {
-        volume = 0;
         for (int i = 0; i < vehicleAuidoSources.Length; i++)
         {
+            volume = 0;
             if (vehicleAuidoSources[i].distances.Count > 0)
             {
                 tempF = vehicleAuidoSources[i].maxDistance;

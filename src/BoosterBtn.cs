@@ -35,7 +35,7 @@ public class BoosterBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     {
         if (GameController.instance.isStartShooting)
         {
-            if (!boosterBtn.interactable && isStartShooting)
+            if (!boosterBtn.interactable && isStartShooting && !IsInCD)
             {
                 boosterBtn.interactable = true;
                 isStartShooting = false;

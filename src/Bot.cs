@@ -81,7 +81,7 @@ public class Bot : MonoBehaviour
             }
         }
 
-        audioClip = GetComponent<AudioClip>();
+        audioClip = audioSource ? audioSource.clip : null;
         if (audioSource)
         {
             audioSource.clip = walkSound;
@@ -465,7 +465,7 @@ public class Bot : MonoBehaviour
                     }
                 }
 
-                value += value * defence;
+                value -= value * defence;
 
                 if (botType == BotType.Solder)
                 {
@@ -558,6 +558,10 @@ public class Bot : MonoBehaviour
             tempExplosionGO.transform.localPosition = Vector3.zero + Vector3.up * (botType == BotType.Fly ? 10 : 1);
             tempExplosionGO.transform.localScale = new Vector3(2, 2, 2);
             tempExplosionTransform = tempExplosionGO.transform;
+            if (botType == BotType.Solder)
+            {
+                tempExplosionTransform.position = transform.position + Vector3.up + Vector3.forward * 0.5f;
+            }
         }
 
         if (botType == BotType.Fly)

@@ -44,11 +44,11 @@ public class Bullet : MonoBehaviour
         switch (attackType)
         {
             case AttackType.Straight:
-                hits = Physics.RaycastAll(transform.position, forwardDirection, range, 1 << LayerMask.NameToLayer("Bot"));
+                hits = Physics.RaycastAll(transform.position, forwardDirection, range, 1 << LayerMask.NameToLayer("Bot")).OrderBy(x => x.distance).ToArray();
                 break;
             case AttackType.Sphere:
-                Physics.Raycast(transform.position, forwardDirection, out hit, range, 1 << LayerMask.NameToLayer("Bot"));
-                hits = Physics.SphereCastAll(hit.point, bombRadius, Vector3.one, 1, 1 << LayerMask.NameToLayer("Bot"));
+                hits = Physics.Raycast(transform.position, forwardDirection, out hit, range, 1 << LayerMask.NameToLayer("Bot"))
+                    ? Physics.SphereCastAll(hit.point, bombRadius, Vector3.one, 1, 1 << LayerMask.NameToLayer("Bot")) : new RaycastHit[0];
                 break;
             case AttackType.Cone:
                 forwardDirection += new Vector3(0.25f, 0f, 0f);
@@ -59,12 +59,13 @@ public class Bullet : MonoBehaviour
                     hits[i] = hit;
                     forwardDirection -= new Vector3(0.05f, 0f, 0f);
                 }
+                forwardDirection = transform.forward;
                 var hitModified = hits.ToList();
                 for (int i = 0; i < hitModified.Count; i++)
                 {
                     if (hitModified[i].collider != null)
                     {
-                        if (hitModified.Count(x => x.collider) <= 1)
+                        if (hitModified.Count(x => x.collider == hitModified[i].collider) <= 1)
                         {
                             continue;
                         }
@@ -136,6 +137,7 @@ public class Bullet : MonoBehaviour
     
     private void DamagetTarget(Bot enemyBot, float destroyTime)
     {
+        CancelInvoke("Deactivate");
         Invoke("Deactivate", destroyTime);
         if(!enemyBot.isDead )
         enemyBot.AddArmor(-damage, destroyTime);

@@ -88,6 +88,10 @@ public class CrossPromoBanner : MonoBehaviour {
         }
 
         this.Init(wwwText.text);
+        if (tempBase.Count == 0)
+        {
+            yield break;
+        }
         int selectId = UnityEngine.Random.Range(0, this.tempBase.Count);
 
         WWW www = new WWW(tempBase[selectId].img);
@@ -117,7 +121,10 @@ public class CrossPromoBanner : MonoBehaviour {
             {
                 string[] arr = parserLine[i].Split(new char[] { ';', ',' });
 
-                tempBase.Add(new CrossGame(arr[0], arr[1], arr.Length > 2 ? arr[2] : string.Empty));
+                if (arr.Length > 1)
+                {
+                    tempBase.Add(new CrossGame(arr[0], arr[1], arr.Length > 2 ? arr[2] : string.Empty));
+                }
             }
         }
 

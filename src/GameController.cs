@@ -444,7 +444,7 @@ public class GameController : MonoBehaviour
 				}
 		}
 
-		if (PlayerData.instance.isDailyMissions)
+		if (isWin && PlayerData.instance.isDailyMissions)
 		{
 			reward = PlayerData.instance.dailyReward;
 		}

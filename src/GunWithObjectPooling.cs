@@ -25,7 +25,7 @@ public class GunWithObjectPooling : MonoBehaviour
                 instances[i] = Instantiate(prefab, stackPosition, Quaternion.identity, GameController.instance.bulletsParent);
 			else
                 instances[i] = Instantiate(prefab, stackPosition, Quaternion.identity, transform);
-            instances[i].enabled = false;
+            instances[i].gameObject.SetActive(false);
 		}
 	}
 	

@@ -59,6 +59,10 @@ public class LocationController : MonoBehaviour
         {
             RenderSettings.fog = true;
         }
+        else
+        {
+            RenderSettings.fog = false;
+        }
         RenderSettings.skybox = dayTimeStates[r].skybox;
     }
 }

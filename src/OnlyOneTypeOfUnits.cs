@@ -7,6 +7,7 @@ public class OnlyOneTypeOfUnits : Achievement
 
     private void AddValue(int curWinsCount)
     {
+        PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
         if (info.Completed == false)
         {
             if (curWinsCount >= winsCount)
@@ -36,6 +37,7 @@ public class OnlyOneTypeOfUnits : Achievement
         if (PlayerData.instance != null)
         {
 
+            PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
             PlayerData.instance.countrys[countryId].OnAddWinCount += AddValue;
         }
     }

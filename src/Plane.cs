@@ -92,7 +92,7 @@ public class Plane : MonoBehaviour {
 	private void RotatePropellers(){
 		for (int i = 0; i < propellerRotations.Length; i++)
 		{
-			propellerRotations[i] += propellerRotationVector * speed;
+			propellerRotations[i] += propellerRotationVector * speed * Time.deltaTime;
 
 			propellerTransforms[i].localEulerAngles = propellerRotations[i];
 		}

@@ -209,7 +209,7 @@ public class PlayerData : MonoBehaviour
     {
         Debug.Log("Load data");
         // The "money" key marks an existing save because LoadDefault writes it at once through the
-        // gold setter; any other key that is missing reads as 0.
+        // gold setter; any other key that is missing reads as 0, the level as 1.
         if (!PlayerPrefs.HasKey("money"))
         {
             LoadDefault();
@@ -259,8 +259,8 @@ public class PlayerData : MonoBehaviour
             countLose = PlayerPrefs.GetInt("countLose");
             tutorialShow = PlayerPrefs.GetInt("tutorialShow") == 1 ? true : false;
             playerExp = PlayerPrefs.GetInt("playerExp");
-            // The level comes straight from preferences and is 0 when the key is missing.
-            playerLevel = PlayerPrefs.GetInt("playerLevel");
+            // The level comes straight from preferences and is 1, as LoadDefault sets it, when the key is missing.
+            playerLevel = PlayerPrefs.GetInt("playerLevel", 1);
             earnedGoldForAchievement = PlayerPrefs.GetInt("earnedGoldForAchievement");
             spendedGoldForAchievement = PlayerPrefs.GetInt("spendedGoldForAchievement");
 
@@ -287,7 +287,7 @@ public class PlayerData : MonoBehaviour
         this.countLose = 0;
         playerExp = 0;
         playerLevel = 1;
-        timeDailyJob = new DateTime(DateTime.Now.Day - 1);
+        timeDailyJob = DateTime.Now.AddDays(-1);
         // Gold ends at 20000 only in a debug build with isDebug set; in every other case the
         // second check leaves it at 500.
         if (Debug.isDebugBuild) {

@@ -57,7 +57,7 @@ public class ProfileMenu : MonoBehaviour
 		}
 		else
 		{
-			toNextRankText.gameObject.SetActive(false);
+			toNextRankText.gameObject.SetActive(true);
 			expText.gameObject.SetActive(true);
 			expSlider.gameObject.SetActive(true);
 

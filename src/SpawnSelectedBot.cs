@@ -86,7 +86,7 @@ public class SpawnSelectedBot : MonoBehaviour
 										break;
 									case 2: offset = new Vector3(-i / 4 * 1.75f - 0.1f, 0f, 0f);
 										break;
-									case 3: offset = new Vector3(0f, 0f ,i / 4 * 1.75f - 0.1f);
+									case 3: offset = new Vector3(0f, 0f ,-i / 4 * 1.75f - 0.1f);
 										break;
 								}
 

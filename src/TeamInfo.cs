@@ -30,7 +30,7 @@ public class TeamInfo{
     
     public int botsCount{
         get{
-            return botsZenitk.Count + botsFly.Count + botsTanks.Count + botsSolders.Count;
+            return botsZenitk.Count + botsFly.Count + botsTanks.Count + botsSolders.Count + botsArts.Count;
         }
     }
 
@@ -49,7 +49,7 @@ public class TeamInfo{
 				botsSolders.Add(bot);
                 break;
 			case BotType.Artllery:
-				botsSolders.Add(bot);
+				botsArts.Add(bot);
                 break;
             default:
 
@@ -72,7 +72,7 @@ public class TeamInfo{
 				botsSolders.Remove(bot);
                 break;
 			case BotType.Artllery:
-				botsSolders.Remove(bot);
+				botsArts.Remove(bot);
                 break;
             default:
 
@@ -118,7 +118,7 @@ public class TeamInfo{
         }else if(botsFly.Count + botsZenitk.Count + botsTanks.Count + botsSolders.Count > id && botsSolders.Count > 0){
             return botsSolders[id - botsFly.Count - botsZenitk.Count - botsTanks.Count];
         }else{
-            return botsSolders[id - botsFly.Count - botsZenitk.Count - botsTanks.Count];
+            return botsArts[id - botsFly.Count - botsZenitk.Count - botsTanks.Count - botsSolders.Count];
         }
     }
 

@@ -128,11 +128,11 @@ public class UpgradesMenu : MonoBehaviour
 
         OnMaxUpgradeLevel?.Invoke(maxLevel);
 
-		int minLevelToVehicel = 0;
+		int minLevelToVehicel = int.MaxValue;
 		{
 			for (int i = 0; i < tempC.possibleVehicles[vehicleId].upgrades.Length; i++)
 			{
-				if(tempC.possibleVehicles[vehicleId].upgrades[i] > minLevelToVehicel)
+				if(tempC.possibleVehicles[vehicleId].upgrades[i] < minLevelToVehicel)
 				{
 					minLevelToVehicel = tempC.possibleVehicles[vehicleId].upgrades[i];
 				}

@@ -1,8 +1,8 @@
 /*
  * Tracks wins in one country, but counting waits for a signal. GameController's WinWithSaved100PTS
- * event must fire first. That event runs AddWinCount, which attaches AddValue to the country's win
- * event. From then on, each win event reporting at least winsCount adds one to progress until
- * requireActionCount completes the achievement. Unlisten detaches both handlers.
+ * event must fire first. That event runs AddWinCount, which attaches AddValue once to the country's win
+ * event. The next win event detaches it again and, reporting at least winsCount, adds one to progress
+ * until requireActionCount completes the achievement. Unlisten detaches both handlers.
  */
 using UnityEngine;
 
@@ -14,6 +14,7 @@ public class WinWithMoreThan100PTS : Achievement
 
 	private void AddValue(int curWinsCount)
 	{
+		PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
 		if (!info.Completed && curWinsCount >= winsCount)
 		{
 			info.Value++;
@@ -35,12 +36,13 @@ public class WinWithMoreThan100PTS : Achievement
 	}
 
 	/// <summary>
-	/// Runs each time WinWithSaved100PTS fires. It links that signal to the country's win counting.
+	/// Runs each time WinWithSaved100PTS fires. It links that signal to the country's next win count.
 	/// </summary>
 	public void AddWinCount()
 	{
 		if ((bool)PlayerData.instance)
 		{
+			PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
 			PlayerData.instance.countrys[countryId].OnAddWinCount += AddValue;
 		}
 	}

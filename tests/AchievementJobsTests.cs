@@ -34,6 +34,13 @@ public class AchievementJobsTests
         Host.Wait(2);
     }
 
+    // Raises every upgrade of the Blue army's unit but one to 1, so buying that one completes Fully equipped.
+    static void AllButOne(int unit, int param)
+    {
+        var u = PlayerData.instance.countrys[2].possibleVehicles[unit].upgrades;
+        for (int i = 0; i < u.Length; i++) u[i] = i == param ? 0 : 1;
+    }
+
     static string Popup() => Host.Screen().Split('\n').FirstOrDefault(l => l.StartsWith("popup: "));
 
     // Each popup in turn, closed to show the next, then none.
@@ -52,11 +59,13 @@ public class AchievementJobsTests
     {
         Start();
         foreach (var b in new[] { "Play", "SideBlue", "Upgrades", "BuySoldierDefence" }) Assert.Null(Host.Click(b));
-        Assert.True(Done<AllLevelUpgradeAchievement>());
+        Assert.False(Done<AllLevelUpgradeAchievement>()); // the soldier's other upgrades are still at 0
         Assert.True(Done<MaxLevelUpgradeAchievement>());
         Assert.False(Done<CountOfSpendedMoneyAchievement>());
         Assert.Equal("popup: Top gear | Upgrade a unit to the top level", Popup());
+        AllButOne(1, 0);
         Assert.Null(Host.Click("BuyTankArmor"));
+        Assert.True(Done<AllLevelUpgradeAchievement>());
         Assert.Equal(121, PlayerData.instance.spendedGoldForAchievement);
         Assert.True(Done<CountOfSpendedMoneyAchievement>());
         Assert.True(A<CountOfSpendedMoneyAchievement>().info.GiveRewardToPlayer);
@@ -70,6 +79,7 @@ public class AchievementJobsTests
         Start();
         foreach (var b in new[] { "Play", "SideBlue", "Upgrades" }) Assert.Null(Host.Click(b));
         Host.Sounds();
+        AllButOne(1, 0);
         Assert.Null(Host.Click("BuyTankArmor"));
         Assert.Equal("sound Sfx: GetAchive\nsound Sfx: buyupgrade", Host.Sounds());
         Popups("Big spender", "Top gear", "Fully equipped");
@@ -215,6 +225,7 @@ public class AchievementJobsTests
     public void ClaimingPaysOnceReordersTheListAndSurvivesARestart()
     {
         Start();
+        AllButOne(0, 1);
         foreach (var b in new[] { "Play", "SideBlue", "Upgrades", "BuySoldierDefence", "PopupClose", "Back", "Back", "Achievements" }) Assert.Null(Host.Click(b));
         Func<string[]> names = () => Host.Screen().Split('\n').Where(l => l.Contains("/Name: ")).Select(l => l.Split(": ")[1]).ToArray();
         Assert.Equal(new[] { "Fully equipped", "Top gear", "Campaign won" }, names().Take(3));

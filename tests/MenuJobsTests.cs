@@ -108,7 +108,7 @@ public class MenuJobsTests
         MenuController.instance.upgradesMenu.OnMaxUpgradeLevel += v => max = v;
         MenuController.instance.upgradesMenu.OnUpgradeCheckMinLevel += v => min = v;
         Go("BuySoldierArmor");
-        Assert.Equal((440, 1, 1, 1), (P.gold, P.countrys[2].possibleVehicles[0].upgrades[0], max, min));
+        Assert.Equal((440, 1, 1, 0), (P.gold, P.countrys[2].possibleVehicles[0].upgrades[0], max, min));
         s = Host.Screen();
         Assert.Contains("UnitSoldier/Armor/Value: 63", s);
         Assert.Contains("MenuUI/Upgrades/Gold: 440", s);

@@ -160,8 +160,9 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
+        // As in Unity, the hits come in no set order (here, the colliders' order).
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Hits(origin, direction, maxDistance, layerMask).OrderBy(h => h.distance).ToArray();
+            => Hits(origin, direction, maxDistance, layerMask).ToArray();
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
             => Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);

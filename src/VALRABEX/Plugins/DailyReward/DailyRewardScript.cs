@@ -171,10 +171,9 @@ namespace VALRABEX.Plugins.DailyReward
 
         public void ApplyReward()
         {
-            var _rewardDaysCount = rewardDaysCount;
-
             if (CheckDailyReward())
             {
+                var _rewardDaysCount = rewardDaysCount;
                 _rewardDaysCount += 1;
 
                 lastDailyReward = now;
