@@ -134,6 +134,21 @@ public class AchievementJobsTests
         Assert.True(Done<WinWithMoreThan100PTS>());
     }
 
+    // Fired twice, each win signal still counts just the one win it came with, and no later one.
+    [Fact]
+    public void WinSignalsCountOnlyTheirOwnWinOnce()
+    {
+        Start();
+        Mission(1);
+        var a = new[] { A<OnlyOneTypeOfUnits>(), A<WinWithMoreThan100PTS>() };
+        foreach (var x in a) typeof(Achievement).GetField("requireActionCount", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(x, 5);
+        var gc = GameController.instance;
+        foreach (var signal in new[] { gc.OnlyOneTypeOfUnits, gc.OnlyOneTypeOfUnits, gc.WinWithSaved100PTS, gc.WinWithSaved100PTS }) signal();
+        PlayerData.instance.countrys[2].winCount++;
+        PlayerData.instance.countrys[2].winCount++;
+        Assert.All(a, x => Assert.Equal(1, x.info.Value));
+    }
+
     [Fact]
     public void WinningTheLastMissionCompletesTheCampaignButNotTheLastOpenMission()
     {

@@ -297,6 +297,10 @@ public class CameraAudioEffectsTests
         var dust = GameController.instance.locationController.destroyParticlesPool.instances.Single(i => i.gameObject.activeSelf);
         Assert.Equal(at + Vector3.up, dust.transform.position);
         Assert.Equal(20, dust.GetComponent<ParticleSystem>().emitCount);
+        var gun = Add<GunWithObjectPooling>("Gun", active: false); // pooling an active object
+        (gun.prefab, gun.isBullet) = (dust, false);
+        gun.gameObject.SetActive(true);
+        Assert.NotNull(gun.Shoot(gun.transform));
     }
 
     [Fact]

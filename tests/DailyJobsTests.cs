@@ -56,6 +56,12 @@ public class DailyJobsTests
         Assert.Equal(g + offered, Gold);
         Assert.Equal(next, DailyRewardScript.rewardDaysCount);
         Assert.Empty(Engine.Errors);
+        // A claim three days late, with no check since the last claim: it starts again from day 1.
+        DailyRewardScript.lastDailyReward = DateTime.Today.AddDays(-3);
+        DailyRewardScript.isDailyRewardClaimed = false;
+        DailyRewardScript.rewardDaysCount = day;
+        DailyRewardScript.instance.ApplyReward();
+        Assert.Equal(2, DailyRewardScript.rewardDaysCount);
     }
 
     [Fact]
@@ -159,6 +165,7 @@ public class DailyJobsTests
         Assert.Null(Host.Click("StartBattle"));
         Host.Wait(60);
         Assert.Contains("DEFEAT", Host.Screen());
+        Assert.Contains("Lose/Reward: 0", Host.Screen());
         Assert.Null(Host.Click("Menu"));
         Host.Wait(5);
         Host.Click("DailyMissions");

@@ -45,6 +45,10 @@ public class MenuJobsTests
         Assert.Equal(100, P.spendedGoldForAchievement);
         Assert.True(P.achievementsData.achievements[10].info.Completed);
         Assert.Empty(Engine.Errors);
+
+        File.WriteAllText(prefs, "money\tint\t500\n"); // a first run stopped before it saved more
+        Host.Start(seed: 1, prefsPath: prefs);
+        Assert.Equal(1, P.GetPlayerLevel());
     }
 
     [Fact]

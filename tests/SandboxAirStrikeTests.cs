@@ -76,7 +76,8 @@ public class SandboxAirStrikeTests
         Host.Click("ArmyTank");
         Host.Tap(700, 337);
         Host.Click("CountryPrev");
-        Side("Soldier");
+        Side("Soldier", "Artillery");
+        Assert.Single(G.botController.teamsInfos[0].botsArts);
         Side("Tank");
         Assert.Equal(new int[9], Counts());
         StartSandbox(3);
@@ -106,7 +107,7 @@ public class SandboxAirStrikeTests
     }
 
     // Mission 1 with the player's army placed and started.
-    static void Mission(int gold = 500)
+    static void Mission(int gold = 500, bool start = true)
     {
         Host.Start(seed: 1, prefsPath: Path.Combine(Path.GetTempPath(), "as7-" + Path.GetRandomFileName()));
         P.AddMoney(gold - 500);
@@ -115,7 +116,7 @@ public class SandboxAirStrikeTests
         Host.Click("ArmyTank");
         Host.Tap(540, 360);
         Host.Tap(740, 360);
-        Host.Click("StartBattle");
+        if (start) Host.Click("StartBattle");
     }
 
     static Bot[] Enemies => G.botController.teamsInfos[1].botsSolders.ToArray();
@@ -149,6 +150,50 @@ public class SandboxAirStrikeTests
         Assert.All(hit[true], b => Assert.True(b.curArmor < 0));
         Assert.All(hit[false], b => Assert.Equal(54, b.curArmor));
         Assert.Contains("AirStrikeBoom", Host.Sounds());
+        Assert.Empty(Engine.Errors);
+    }
+
+    static void Put(Bot b, float x, float z) => b.transform.position = new Vector3(x, 0, z);
+    static float Lost(Bot b) => (float)System.Math.Round((b.maxArmor - b.curArmor) / (1 - b.defence), 3);
+
+    static Transform Shot(AttackType type, float x, float damage)
+    {
+        var go = new GameObject("Shot");
+        go.SetActive(false);
+        var b = go.AddComponent<Bullet>();
+        (b.attackType, b.damage, b.explosions) = (type, damage, new GameObject[0]);
+        go.transform.position = new Vector3(x, 0.5f, 0);
+        go.SetActive(true);
+        return go.transform;
+    }
+
+    // Before the battle, shots of the player's team along +z, each with its own damage, less the target's defence.
+    // Straight: the nearer enemy, though the farther one's collider comes first. Cone: the enemy ahead, though its
+    // last ray meets a teammate, and it flies on its aim. Sphere: its aim meets no bot, so the enemy at the origin
+    // is spared. The air strike spares the player's own unit beside the enemy.
+    [Fact]
+    public void ShotsAndTheAirStrikeHitOnlyTheEnemiesTheyAimAt()
+    {
+        Mission(start: false);
+        var e = Object.FindObjectsOfType<Bot>().Where(b => b.teamId == 1).ToArray();
+        var own = G.botController.teamsInfos[0].botsTanks;
+        Put(e[0], 500, 20);
+        Put(e[1], 500, 10);
+        Shot(AttackType.Straight, 500, 1);
+        Put(e[0], 600, 10);
+        Put(own[0], 597.5f, 10);
+        Put(e[1], 0, 0);
+        var cone = Shot(AttackType.Cone, 600, 2);
+        Shot(AttackType.Sphere, 20, 4);
+        Put(e[1], 800, 1.5f);
+        Put(own[1], 800, -1.5f);
+        var strike = Engine.AllObjects.First(g => g.name == "AirStrikeBomb");
+        strike.transform.position = new Vector3(800, 30, -1.5f);
+        strike.SetActive(true);
+        Host.Frames(1);
+        Assert.Equal(600, cone.position.x, 3);
+        Host.Wait(1);
+        Assert.Equal(new[] { 2f, 61f, 0f, 0f }, new[] { e[0], e[1], own[0], own[1] }.Select(Lost));
         Assert.Empty(Engine.Errors);
     }
 
