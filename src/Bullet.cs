@@ -19,7 +19,7 @@ public class Bullet : MonoBehaviour
     private RaycastHit hit;
     private RaycastHit[] hits;
     private Bot hitedBot;
-    private float f;
+    private float flightDistance;
     private Vector3 forwardDirection;
 
     private Transform tempExplosionTransform;
@@ -87,13 +87,13 @@ public class Bullet : MonoBehaviour
                     { 
                         if (isBomb == false)
                         {
-                            f = range;
+                            flightDistance = range;
                         }
                         else
                         {
-                            f = (transform.position - hit.point).magnitude;
+                            flightDistance = (transform.position - hit.point).magnitude;
                         }
-                        float destroyTime = f / speed;
+                        float destroyTime = flightDistance / speed;
                         Invoke("Deactivate", destroyTime);
                     }
                     continue;
@@ -102,13 +102,13 @@ public class Bullet : MonoBehaviour
                 {
                     if (isBomb == false)
                     {
-                        f = (transform.position - hits[i].point).magnitude;
+                        flightDistance = (transform.position - hits[i].point).magnitude;
                     }
                     else
                     {
-                        f = (transform.position - hit.point).magnitude;
+                        flightDistance = (transform.position - hit.point).magnitude;
                     }
-                    float destroyTime = f / speed;
+                    float destroyTime = flightDistance / speed;
                     DamagetTarget(hitedBot, destroyTime);
                     if(isBomb == false)
                         break;
@@ -119,13 +119,13 @@ public class Bullet : MonoBehaviour
         {
             if (isBomb == false)
             {
-                f = range;
+                flightDistance = range;
             }
             else
             {
-                f = (transform.position - hit.point).magnitude;
+                flightDistance = (transform.position - hit.point).magnitude;
             }
-            float destroyTime = f / speed;
+            float destroyTime = flightDistance / speed;
             Invoke("Deactivate", destroyTime);
         }
     }
