@@ -17,8 +17,8 @@ public class Weapon : MonoBehaviour {
 	private Tween rotateTween;
 	private Tween rotateBarrelTween;
 
-	private Vector3 tempV3;
-	private Vector3 tempV3_0;
+	private Vector3 turretLookPoint;
+	private Vector3 barrelLookPoint;
 	
 	private Transform tempExplosionTransform;
 	private GameObject tempExplosionGO;
@@ -83,20 +83,20 @@ public class Weapon : MonoBehaviour {
 			rotateTween.Kill();
 		}
 		
-		tempV3 = target.position;
+		turretLookPoint = target.position;
 		
 
- 		rotateTween = turretTransform.DOLookAt(tempV3, duration * 0.99f).OnComplete(()=> {
+ 		rotateTween = turretTransform.DOLookAt(turretLookPoint, duration * 0.99f).OnComplete(()=> {
 			if(rotateBarrelTween != null){
 				rotateBarrelTween.Kill();
 			}
 
-			tempV3_0 = target.position;
-			tempV3_0.x = tempV3.x;
-			tempV3_0.z = tempV3.z;
+			barrelLookPoint = target.position;
+			barrelLookPoint.x = turretLookPoint.x;
+			barrelLookPoint.z = turretLookPoint.z;
 
-			tempV3_0.y += 0.04f;
-			rotateBarrelTween = turrentBarrelTransform.DOLookAt(tempV3_0, duration * 0.01f);
+			barrelLookPoint.y += 0.04f;
+			rotateBarrelTween = turrentBarrelTransform.DOLookAt(barrelLookPoint, duration * 0.01f);
 		});
 	}
 
