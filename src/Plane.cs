@@ -79,11 +79,11 @@ public class Plane : MonoBehaviour {
 	private float ClampAngle(float a){
 		if (a > 360)
 		{
-			return a = a - 360;
+			return a - 360;
 		}
 		else if(a < -360)
 		{
-			return a = a + 360;
+			return a + 360;
 		}
 
 		return a;
