@@ -684,12 +684,9 @@ public class Bot : MonoBehaviour
 
     float GetUpgrade(float val, int upgrade, int index)
     {
-        float result;
-        float f = Round(val / 20);
+        float upgradeStep = Round(val / 20);
 
-        result = f * upgrade;
-
-        return result;
+        return upgradeStep * upgrade;
     }
 
     float Round(float val)
