@@ -53,7 +53,7 @@ public class Bullet : MonoBehaviour
             case AttackType.Cone:
                 forwardDirection += new Vector3(0.25f, 0f, 0f);
                 hits = new RaycastHit[11];
-                for (int i = 0; i <= 10; i++)
+                for (int i = 0; i < hits.Length; i++)
                 {
                     Physics.Raycast(transform.position, forwardDirection, out hit, range, 1 << LayerMask.NameToLayer("Bot"));
                     hits[i] = hit;
