@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour
 	[HideInInspector]
 	public int curSandboxPoint;
 
-	private Transform vector;
+	private Transform startCameraTransform;
 
 	public int[,] countVehicles;
 	public System.Action<int> OnSanboxBattleStart;
@@ -200,8 +200,8 @@ public class GameController : MonoBehaviour
 		}
 		else
 		{
-			vector = locationController.locations[locationController.selectedLocationId].battleFields[locationController.selectedBattleFieldId].startCameraPositionTransform;
-			vector.position = new Vector3(vector.position.x, 0, vector.position.z);
+			startCameraTransform = locationController.locations[locationController.selectedLocationId].battleFields[locationController.selectedBattleFieldId].startCameraPositionTransform;
+			startCameraTransform.position = new Vector3(startCameraTransform.position.x, 0, startCameraTransform.position.z);
 
 			cameraController.cameraMove.isCanMove = true;
 
