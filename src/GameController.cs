@@ -11,12 +11,12 @@ public class GameController : MonoBehaviour
 		public string description;
 		public Sprite sprite;
 		public bool isAch;
-		public SettingsForPopUp(string text, string description, Sprite sprite, bool flag)
+		public SettingsForPopUp(string text, string description, Sprite sprite, bool isAch)
 		{
 			this.text = text;
 			this.description = description;
 			this.sprite = sprite;
-			this.isAch = flag;
+			this.isAch = isAch;
 		}
 	}
 	public BotController botController;
@@ -160,18 +160,18 @@ public class GameController : MonoBehaviour
 
 	public void PlayAds()
 	{
-		bool flag = true;
+		bool isAdLevel = true;
 
 		for (int i = 1; i < missionController.levelInfo.Length; i += 2)
 		{
 			if (missionController.currentlevel.name == i)
 			{
-				flag = false;
+				isAdLevel = false;
 				break;
 			}
 		}
 
-		if (flag && PlayerData.instance.isNeedAds) MIBEVO_Show.Instance.ShowNow();
+		if (isAdLevel && PlayerData.instance.isNeedAds) MIBEVO_Show.Instance.ShowNow();
 	}
 
 	public void MoveCamera()
@@ -305,9 +305,9 @@ public class GameController : MonoBehaviour
 		ShowPopUp();
 	}
 
-	public void AddNewPopup(string text, string description, Sprite sprite, bool flag)
+	public void AddNewPopup(string text, string description, Sprite sprite, bool isAch)
 	{
-		settingsForPopUps.Add(new SettingsForPopUp(text, description, sprite, flag));
+		settingsForPopUps.Add(new SettingsForPopUp(text, description, sprite, isAch));
 	}
 
 	public void ShowPopUp()
