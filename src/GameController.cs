@@ -326,18 +326,18 @@ public class GameController : MonoBehaviour
 	[ContextMenu("Win")]
 	public void Win()
 	{
-		bool siltUnit = true;
+		bool isOneUnitType = true;
 		List<int> typeOfUnit = botController.typeOfAlly;
 
 		for (int i = 0; i < typeOfUnit.Count; i++)
 		{
-			int buf = typeOfUnit[0];
-			if (typeOfUnit[i] != buf)
+			int firstUnitType = typeOfUnit[0];
+			if (typeOfUnit[i] != firstUnitType)
 			{
-				siltUnit = false;
+				isOneUnitType = false;
 			}
 		}
-		if (siltUnit)
+		if (isOneUnitType)
 		{
 			if (this.OnlyOneTypeOfUnits != null) this.OnlyOneTypeOfUnits.Invoke();
 		}
@@ -362,18 +362,18 @@ public class GameController : MonoBehaviour
 
 	public void DebugWin()
 	{
-		bool siltUnit = true;
+		bool isOneUnitType = true;
 		List<int> typeOfUnit = botController.typeOfAlly;
 
 		for (int i = 0; i < typeOfUnit.Count; i++)
 		{
-			int buf = typeOfUnit[0];
-			if (typeOfUnit[i] != buf)
+			int firstUnitType = typeOfUnit[0];
+			if (typeOfUnit[i] != firstUnitType)
 			{
-				siltUnit = false;
+				isOneUnitType = false;
 			}
 		}
-		if (siltUnit)
+		if (isOneUnitType)
 		{
 			if (this.OnlyOneTypeOfUnits != null) this.OnlyOneTypeOfUnits.Invoke();
 		}
