@@ -44,7 +44,7 @@ public class BotController : MonoBehaviour
         colums = 0;
         int artNum;
         int[] upgradeCounts = new int[5];
-        float count = ((float)PlayerData.instance.selectedLevel/(float)(PlayerData.instance.allBattlesCount*2));
+        float count = ((float)PlayerData.instance.selectedLevel/(PlayerData.instance.allBattlesCount*2));
         float up;
         for(int i = 0; i < upgradeCounts.Length;i++)
         {
