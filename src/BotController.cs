@@ -44,12 +44,12 @@ public class BotController : MonoBehaviour
         colums = 0;
         int artNum;
         int[] upgradeCounts = new int[5];
-        float count = ((float)PlayerData.instance.selectedLevel/(PlayerData.instance.allBattlesCount*2));
-        float up;
+        float levelProgress = ((float)PlayerData.instance.selectedLevel/(PlayerData.instance.allBattlesCount*2));
+        float upgradeCount;
         for(int i = 0; i < upgradeCounts.Length;i++)
         {
-            up = count * (PlayerData.instance.upgradeParams[i].stepsCount + 1);
-            upgradeCounts[i] = (int)up;
+            upgradeCount = levelProgress * (PlayerData.instance.upgradeParams[i].stepsCount + 1);
+            upgradeCounts[i] = (int)upgradeCount;
             upgradeCounts[i] -= 2;
         }
         Bot bot;
