@@ -37,12 +37,12 @@ public class BotController : MonoBehaviour
             typeOfAlly.Add((int)teamsInfos[0].GetBot(i).typeForSound);
         }
     }
-    public void SpawnRandomBotsInZone(TeamInfo teamInfo, int id, bool isToPlayer, int teamId, Transform startZone)
+    public void SpawnRandomBotsInZone(TeamInfo teamInfo, int countryId, bool isToPlayer, int teamId, Transform startZone)
     {
         int points = GameController.instance.missionController.currentlevel.pointToBot;
         lines = 0;
         colums = 0;
-        int artNum;
+        int vehicleId;
         int[] upgradeCounts = new int[5];
         float levelProgress = ((float)PlayerData.instance.selectedLevel/(PlayerData.instance.allBattlesCount*2));
         float upgradeCount;
@@ -59,10 +59,10 @@ public class BotController : MonoBehaviour
         while (points > 0)
         {
 
-            artNum = GetBotToMission(id, GameController.instance.missionController.currentlevel, points);
-            if (artNum >= 0)
+            vehicleId = GetBotToMission(countryId, GameController.instance.missionController.currentlevel, points);
+            if (vehicleId >= 0)
             {
-                bot = SpawnBotInNewZone(teamInfo, id, isToPlayer, teamId, artNum, startZone);
+                bot = SpawnBotInNewZone(teamInfo, countryId, isToPlayer, teamId, vehicleId, startZone);
                 botTransform = bot.transform;
                 botTransform.rotation = teamInfo.startPlace.rotation;
                 if (lines < maxBotsInARow)
@@ -91,13 +91,13 @@ public class BotController : MonoBehaviour
                 }
                 if (isToPlayer == true)
                 {
-                    bot.AddUpgrades(PlayerData.instance.countrys[id].possibleVehicles[artNum].upgrades);
+                    bot.AddUpgrades(PlayerData.instance.countrys[countryId].possibleVehicles[vehicleId].upgrades);
                 }
                 else
                 {
                     bot.AddUpgrades(upgradeCounts);
                 }
-                points -= PlayerData.instance.countrys[id].possibleVehicles[artNum].pointsCost;
+                points -= PlayerData.instance.countrys[countryId].possibleVehicles[vehicleId].pointsCost;
                 stepsCount++;
             }
             else
@@ -106,9 +106,9 @@ public class BotController : MonoBehaviour
             }
         }
     }
-    private Bot SpawnBotInNewZone(TeamInfo teamInfo, int id, bool isToPlayer, int teamId, int vehicleId, Transform startZone)
+    private Bot SpawnBotInNewZone(TeamInfo teamInfo, int countryId, bool isToPlayer, int teamId, int vehicleId, Transform startZone)
     {
-        GameObject go = Instantiate(PlayerData.instance.countrys[id].possibleVehicles[vehicleId].prefab, GameController.instance.gameObject.transform);
+        GameObject go = Instantiate(PlayerData.instance.countrys[countryId].possibleVehicles[vehicleId].prefab, GameController.instance.gameObject.transform);
         Bot bot = go.GetComponent<Bot>();
         switch (bot.botType)
         {
@@ -139,7 +139,7 @@ public class BotController : MonoBehaviour
         teamInfo.AddBot(bot);
         bot.teamId = teamId;
         bot.idInCountry = vehicleId;
-        bot.SetStartParams(PlayerData.instance.countrys[id].possibleVehicles[vehicleId].startParams);
+        bot.SetStartParams(PlayerData.instance.countrys[countryId].possibleVehicles[vehicleId].startParams);
         ChangeScale(bot.gameObject);
         if (teamId == 0 || PlayerData.instance.gameType == GameType.Sandbox)
             AudioManager.instance.PlaySpawnSound();
@@ -170,18 +170,18 @@ public class BotController : MonoBehaviour
     }
     public int GetBotToMission(int contryID, LevelInfo levelinfo, int point)
     {
-        int artNum = 0;
+        int vehicleId = 0;
         bool selected = false;
         while (selected == false)
         {
-            artNum = Random.Range(0, PlayerData.instance.countrys[contryID].possibleVehicles.Length);
-            BotName botName = PlayerData.instance.countrys[contryID].possibleVehicles[artNum].
+            vehicleId = Random.Range(0, PlayerData.instance.countrys[contryID].possibleVehicles.Length);
+            BotName botName = PlayerData.instance.countrys[contryID].possibleVehicles[vehicleId].
                 prefab.GetComponent<Bot>().botName;
             foreach (BotName name in levelinfo.availableUnits)
             {
                 if (botName == name)
                 {
-                    if(point<PlayerData.instance.countrys[contryID].possibleVehicles[artNum].pointsCost)
+                    if(point<PlayerData.instance.countrys[contryID].possibleVehicles[vehicleId].pointsCost)
                     {
                         List<int> availablePointsUnits = new List<int>();
                         for(int i = 0; i< PlayerData.instance.countrys[contryID].possibleVehicles.Length; i++ )
@@ -195,20 +195,20 @@ public class BotController : MonoBehaviour
                         }
                         if (availablePointsUnits.Count == 0)
                         {
-                            artNum = -1;
+                            vehicleId = -1;
                             Debug.Log("PEREPOLNENIE");
                         }
                         else
                         {
-                            artNum = availablePointsUnits[Random.Range(0, availablePointsUnits.Count)];
+                            vehicleId = availablePointsUnits[Random.Range(0, availablePointsUnits.Count)];
                         }
                     }
                     selected = true;
-                    return artNum;
+                    return vehicleId;
                 }
             }
         }
-        return artNum;
+        return vehicleId;
     }
     public void SpawnBotInZone(Vector3 position)
     {
