@@ -73,10 +73,10 @@ public class SpawnSelectedBot : MonoBehaviour
 							}
 						}
 						else {
-							bool f = false;
+							bool foundTerrain = false;
 							int i = 0;
 							Vector3 offset = new Vector3();
-							while(f == false && i < 12){
+							while(foundTerrain == false && i < 12){
 				
 
 								switch(i % 4){
@@ -90,12 +90,12 @@ public class SpawnSelectedBot : MonoBehaviour
 										break;
 								}
 
-								Ray r = new Ray(ray.origin + offset, ray.direction);
+								Ray aroundRay = new Ray(ray.origin + offset, ray.direction);
 								RaycastHit aroundHit;
-								if (Physics.Raycast(r.origin, r.direction, out aroundHit, 100f)){
+								if (Physics.Raycast(aroundRay.origin, aroundRay.direction, out aroundHit, 100f)){
 									if(Physics.Raycast(aroundHit.point + ray.direction * 0.01f, ray.direction, out aroundHit, 100f)){
 										if (aroundHit.collider.gameObject.layer == LayerMask.NameToLayer("Terrain") || aroundHit.collider.gameObject.layer == LayerMask.NameToLayer("RaycastObjects")){
-											f = true;
+											foundTerrain = true;
 											
 											hitTerrain = true;
 							
