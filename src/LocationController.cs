@@ -41,21 +41,21 @@ public class LocationController : MonoBehaviour
         SetRandomDayTimeState();
     }
 
-    public TypeOfMap GetLocationType(int value)
+    public TypeOfMap GetLocationType(int locationId)
     {
-        return locations[value].typeOfMap;
+        return locations[locationId].typeOfMap;
     }
 
     private void SetRandomDayTimeState()
     {
-        int r = Random.Range(0, dayTimeStates.Length);
-        directionalLight.intensity = dayTimeStates[r].intensity;
-        directionalLight.color = dayTimeStates[r].lightColor;
+        int stateId = Random.Range(0, dayTimeStates.Length);
+        directionalLight.intensity = dayTimeStates[stateId].intensity;
+        directionalLight.color = dayTimeStates[stateId].lightColor;
         Vector3 euler = directionslLightTransform.eulerAngles;
-        euler.x = dayTimeStates[r].lightRotation;
+        euler.x = dayTimeStates[stateId].lightRotation;
         directionslLightTransform.eulerAngles = euler;
-        RenderSettings.ambientSkyColor = dayTimeStates[r].ambientColor;
-        if (Random.value <= dayTimeStates[r].fogChance)
+        RenderSettings.ambientSkyColor = dayTimeStates[stateId].ambientColor;
+        if (Random.value <= dayTimeStates[stateId].fogChance)
         {
             RenderSettings.fog = true;
         }
@@ -63,6 +63,6 @@ public class LocationController : MonoBehaviour
         {
             RenderSettings.fog = false;
         }
-        RenderSettings.skybox = dayTimeStates[r].skybox;
+        RenderSettings.skybox = dayTimeStates[stateId].skybox;
     }
 }
