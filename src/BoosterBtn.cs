@@ -21,7 +21,7 @@ public class BoosterBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     public bool IsInCD { get => isInCD; set => isInCD = value; }
     private bool isInCD = false;
     private bool flag;
-    private bool isStartShooting;
+    private bool isDisabledBeforeShooting;
 
     private void Awake()
     {
@@ -35,10 +35,10 @@ public class BoosterBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     {
         if (GameController.instance.isStartShooting)
         {
-            if (!boosterBtn.interactable && isStartShooting && !IsInCD)
+            if (!boosterBtn.interactable && isDisabledBeforeShooting && !IsInCD)
             {
                 boosterBtn.interactable = true;
-                isStartShooting = false;
+                isDisabledBeforeShooting = false;
             }
             CDListener();
             MapClickListener();
@@ -46,7 +46,7 @@ public class BoosterBtn : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
         else
         {
             boosterBtn.interactable = false;
-            isStartShooting = true;
+            isDisabledBeforeShooting = true;
         }
     }
 
