@@ -11,12 +11,12 @@ public class GameController : MonoBehaviour
 		public string description;
 		public Sprite sprite;
 		public bool isAch;
-		public SettingsForPopUp(string text, string description, Sprite sprite, bool flag)
+		public SettingsForPopUp(string text, string description, Sprite sprite, bool isAch)
 		{
 			this.text = text;
 			this.description = description;
 			this.sprite = sprite;
-			this.isAch = flag;
+			this.isAch = isAch;
 		}
 	}
 	public BotController botController;
@@ -39,7 +39,7 @@ public class GameController : MonoBehaviour
 	[HideInInspector]
 	public int curSandboxPoint;
 
-	private Transform vector;
+	private Transform startCameraTransform;
 
 	public int[,] countVehicles;
 	public System.Action<int> OnSanboxBattleStart;
@@ -160,18 +160,18 @@ public class GameController : MonoBehaviour
 
 	public void PlayAds()
 	{
-		bool flag = true;
+		bool isAdLevel = true;
 
 		for (int i = 1; i < missionController.levelInfo.Length; i += 2)
 		{
 			if (missionController.currentlevel.name == i)
 			{
-				flag = false;
+				isAdLevel = false;
 				break;
 			}
 		}
 
-		if (flag && PlayerData.instance.isNeedAds) MIBEVO_Show.Instance.ShowNow();
+		if (isAdLevel && PlayerData.instance.isNeedAds) MIBEVO_Show.Instance.ShowNow();
 	}
 
 	public void MoveCamera()
@@ -200,8 +200,8 @@ public class GameController : MonoBehaviour
 		}
 		else
 		{
-			vector = locationController.locations[locationController.selectedLocationId].battleFields[locationController.selectedBattleFieldId].startCameraPositionTransform;
-			vector.position = new Vector3(vector.position.x, 0, vector.position.z);
+			startCameraTransform = locationController.locations[locationController.selectedLocationId].battleFields[locationController.selectedBattleFieldId].startCameraPositionTransform;
+			startCameraTransform.position = new Vector3(startCameraTransform.position.x, 0, startCameraTransform.position.z);
 
 			cameraController.cameraMove.isCanMove = true;
 
@@ -305,9 +305,9 @@ public class GameController : MonoBehaviour
 		ShowPopUp();
 	}
 
-	public void AddNewPopup(string text, string description, Sprite sprite, bool flag)
+	public void AddNewPopup(string text, string description, Sprite sprite, bool isAch)
 	{
-		settingsForPopUps.Add(new SettingsForPopUp(text, description, sprite, flag));
+		settingsForPopUps.Add(new SettingsForPopUp(text, description, sprite, isAch));
 	}
 
 	public void ShowPopUp()
@@ -326,18 +326,18 @@ public class GameController : MonoBehaviour
 	[ContextMenu("Win")]
 	public void Win()
 	{
-		bool siltUnit = true;
+		bool isOneUnitType = true;
 		List<int> typeOfUnit = botController.typeOfAlly;
 
 		for (int i = 0; i < typeOfUnit.Count; i++)
 		{
-			int buf = typeOfUnit[0];
-			if (typeOfUnit[i] != buf)
+			int firstUnitType = typeOfUnit[0];
+			if (typeOfUnit[i] != firstUnitType)
 			{
-				siltUnit = false;
+				isOneUnitType = false;
 			}
 		}
-		if (siltUnit)
+		if (isOneUnitType)
 		{
 			if (this.OnlyOneTypeOfUnits != null) this.OnlyOneTypeOfUnits.Invoke();
 		}
@@ -362,18 +362,18 @@ public class GameController : MonoBehaviour
 
 	public void DebugWin()
 	{
-		bool siltUnit = true;
+		bool isOneUnitType = true;
 		List<int> typeOfUnit = botController.typeOfAlly;
 
 		for (int i = 0; i < typeOfUnit.Count; i++)
 		{
-			int buf = typeOfUnit[0];
-			if (typeOfUnit[i] != buf)
+			int firstUnitType = typeOfUnit[0];
+			if (typeOfUnit[i] != firstUnitType)
 			{
-				siltUnit = false;
+				isOneUnitType = false;
 			}
 		}
-		if (siltUnit)
+		if (isOneUnitType)
 		{
 			if (this.OnlyOneTypeOfUnits != null) this.OnlyOneTypeOfUnits.Invoke();
 		}
