@@ -30,10 +30,10 @@ public class GUIAchievementsMenu : MonoBehaviour
 	{
 		instanceatedObjects = new List<GameObject>();
 		achievementsData = PlayerData.instance.achievementsData;
-		RectTransform component = achievementsContainer.GetComponent<RectTransform>();
+		RectTransform containerRect = achievementsContainer.GetComponent<RectTransform>();
 		// Moves the container's bottom edge down 250 units per achievement, so 8 achievements give
 		// an offset of -2000.
-		component.offsetMin = new Vector2(component.offsetMin.x, (float)achievementsData.achievements.Length * -250f);
+		containerRect.offsetMin = new Vector2(containerRect.offsetMin.x, (float)achievementsData.achievements.Length * -250f);
 	}
 
 	public void OnEnable()
@@ -65,17 +65,17 @@ public class GUIAchievementsMenu : MonoBehaviour
 			orderby s.info.GiveRewardToPlayer descending, s.info.Completed descending
 			select s)
 		{
-			GameObject gameObject = Object.Instantiate(achievementEntryPrefab, achievementsContainer, false);
-			GUIAchievementEntry component = gameObject.GetComponent<GUIAchievementEntry>();
-			component.AchievementText = MonoSingleton<LocalizationService>.Instance.GetTextByKey(item.localizationKeyDescription);
-			component.AchievementNameText = MonoSingleton<LocalizationService>.Instance.GetTextByKey(item.localizationKeyName);
-			component.Avatar.sprite = item.sprite;
+			GameObject entryObject = Object.Instantiate(achievementEntryPrefab, achievementsContainer, false);
+			GUIAchievementEntry entry = entryObject.GetComponent<GUIAchievementEntry>();
+			entry.AchievementText = MonoSingleton<LocalizationService>.Instance.GetTextByKey(item.localizationKeyDescription);
+			entry.AchievementNameText = MonoSingleton<LocalizationService>.Instance.GetTextByKey(item.localizationKeyName);
+			entry.Avatar.sprite = item.sprite;
 			// Shows progress as a fraction, for example "3/5", which also sets the slider to 0.6.
-			component.AchievementCountText = item.info.Value + "/" + item.RequireActionCount;
-			component.ProgressSlider.value = (float)item.info.Value / (float)item.RequireActionCount;
-			component.SetAchievementState(item, this);
-			component.GoldText = item.rewardMoney.ToString();
-			instanceatedObjects.Add(gameObject);
+			entry.AchievementCountText = item.info.Value + "/" + item.RequireActionCount;
+			entry.ProgressSlider.value = (float)item.info.Value / (float)item.RequireActionCount;
+			entry.SetAchievementState(item, this);
+			entry.GoldText = item.rewardMoney.ToString();
+			instanceatedObjects.Add(entryObject);
 		}
 	}
 
