@@ -33,7 +33,7 @@ public class GUIAchievementsMenu : MonoBehaviour
 		RectTransform containerRect = achievementsContainer.GetComponent<RectTransform>();
 		// Moves the container's bottom edge down 250 units per achievement, so 8 achievements give
 		// an offset of -2000.
-		containerRect.offsetMin = new Vector2(containerRect.offsetMin.x, (float)achievementsData.achievements.Length * -250f);
+		containerRect.offsetMin = new Vector2(containerRect.offsetMin.x, achievementsData.achievements.Length * -250f);
 	}
 
 	public void OnEnable()
@@ -72,7 +72,7 @@ public class GUIAchievementsMenu : MonoBehaviour
 			entry.Avatar.sprite = item.sprite;
 			// Shows progress as a fraction, for example "3/5", which also sets the slider to 0.6.
 			entry.AchievementCountText = item.info.Value + "/" + item.RequireActionCount;
-			entry.ProgressSlider.value = (float)item.info.Value / (float)item.RequireActionCount;
+			entry.ProgressSlider.value = (float)item.info.Value / item.RequireActionCount;
 			entry.SetAchievementState(item, this);
 			entry.GoldText = item.rewardMoney.ToString();
 			instanceatedObjects.Add(entryObject);
