@@ -160,7 +160,7 @@ public class GUIAchievementEntry : MonoBehaviour
 			AudioManager.instance.PlayBuyUpgradeSound();
 			menu.SetupAchievementsContainer();
 			PlayerData.instance.SaveData();
-			if ((bool)MenuController.instance)
+			if (MenuController.instance)
 			{
 				MenuController.instance.UpdateMoneyTexts();
 			}

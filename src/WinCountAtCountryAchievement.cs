@@ -29,7 +29,7 @@ public class WinCountAtCountryAchievement : Achievement
 
 	public override void Listen()
 	{
-		if ((bool)PlayerData.instance && !info.Completed)
+		if (PlayerData.instance && !info.Completed)
 		{
 			PlayerData.instance.countrys[countryId].OnAddWinCount += AddValue;
 		}
@@ -37,7 +37,7 @@ public class WinCountAtCountryAchievement : Achievement
 
 	public override void Unlisten()
 	{
-		if ((bool)PlayerData.instance)
+		if (PlayerData.instance)
 		{
 			PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
 		}

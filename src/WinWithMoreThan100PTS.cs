@@ -29,7 +29,7 @@ public class WinWithMoreThan100PTS : Achievement
 
 	public override void Listen()
 	{
-		if ((bool)GameController.instance && !info.Completed)
+		if (GameController.instance && !info.Completed)
 		{
 			GameController.instance.WinWithSaved100PTS += AddWinCount;
 		}
@@ -40,7 +40,7 @@ public class WinWithMoreThan100PTS : Achievement
 	/// </summary>
 	public void AddWinCount()
 	{
-		if ((bool)PlayerData.instance)
+		if (PlayerData.instance)
 		{
 			PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
 			PlayerData.instance.countrys[countryId].OnAddWinCount += AddValue;
@@ -49,11 +49,11 @@ public class WinWithMoreThan100PTS : Achievement
 
 	public override void Unlisten()
 	{
-		if ((bool)PlayerData.instance)
+		if (PlayerData.instance)
 		{
 			PlayerData.instance.countrys[countryId].OnAddWinCount -= AddValue;
 		}
-		if ((bool)GameController.instance)
+		if (GameController.instance)
 		{
 			GameController.instance.WinWithSaved100PTS -= AddWinCount;
 		}
