@@ -152,11 +152,10 @@ public class GUIAchievementEntry : MonoBehaviour
 		achievementButton.onClick.RemoveAllListeners();
 		achievementButton.onClick.AddListener(delegate
 		{
-			Achievement rewardedAchievement = achievement;
 			// The flag is cleared before the rebuild, so the refreshed list shows this achievement
 			// as claimed and sorts it after pending rewards.
-			rewardedAchievement.info.GiveRewardToPlayer = false;
-			PlayerData.instance.AddMoney(rewardedAchievement.rewardMoney);
+			achievement.info.GiveRewardToPlayer = false;
+			PlayerData.instance.AddMoney(achievement.rewardMoney);
 			AudioManager.instance.PlayBuyUpgradeSound();
 			menu.SetupAchievementsContainer();
 			PlayerData.instance.SaveData();
