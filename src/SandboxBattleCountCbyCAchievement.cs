@@ -3,11 +3,11 @@ using UnityEngine;
 public class SandboxBattleCountCbyCAchievement : Achievement
 {
     public int battleCount;
-    private void AddValue(int bc)
+    private void AddValue(int curBattleCount)
     {
         if (info.Completed == false)
         {
-            if (bc >= battleCount)
+            if (curBattleCount >= battleCount)
             {
                 info.Value += 1;
 
