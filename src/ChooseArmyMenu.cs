@@ -20,7 +20,7 @@ public class ChooseArmyMenu : MonoBehaviour
     public Color interactableColor;
     public Color notInteractableColor;
 
-    private Country tempC;
+    private Country country;
     public int selectedElementId = -1;
 
     public Color selectedColor;
@@ -86,7 +86,7 @@ public class ChooseArmyMenu : MonoBehaviour
         bool isAvailabled = false;
         pointsText.text = pointsCount.ToString() + " " + MonoSingleton<LocalizationService>.Instance.GetTextByKey("PTS").ToUpper();
 
-        tempC = PlayerData.instance.countrys[PlayerData.instance.selectedCountry];
+        country = PlayerData.instance.countrys[PlayerData.instance.selectedCountry];
         countryNameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.instance.countrys[PlayerData.instance.selectedCountry].name);
         int[] listOfStartParamsId = { 0, 3, 2, 1, 4 };
 
@@ -94,14 +94,14 @@ public class ChooseArmyMenu : MonoBehaviour
         {
             if (i == elements.Length - 1)
             {
-                elements[i].nameText.text = "Hero " + tempC.possibleVehicles[i].name;
+                elements[i].nameText.text = "Hero " + country.possibleVehicles[i].name;
             }
             else
             {
-                elements[i].nameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(tempC.possibleVehicles[i].name);
+                elements[i].nameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(country.possibleVehicles[i].name);
             }
-            elements[i].avatarImage.sprite = tempC.possibleVehicles[i].avatarSprite;
-            elements[i].costText.text = tempC.possibleVehicles[i].pointsCost.ToString() + " " + MonoSingleton<LocalizationService>.Instance.GetTextByKey("PTS").ToUpper();
+            elements[i].avatarImage.sprite = country.possibleVehicles[i].avatarSprite;
+            elements[i].costText.text = country.possibleVehicles[i].pointsCost.ToString() + " " + MonoSingleton<LocalizationService>.Instance.GetTextByKey("PTS").ToUpper();
 
             for (int j = 0; j < elements[i].paramUIElements.Length; j++)
             {
@@ -109,7 +109,7 @@ public class ChooseArmyMenu : MonoBehaviour
 
                 float value;
 
-                float result = tempC.possibleVehicles[i].startParams[paramId];
+                float result = country.possibleVehicles[i].startParams[paramId];
                 if (paramId == 3)
                 {
                     result *= 60;
@@ -120,7 +120,7 @@ public class ChooseArmyMenu : MonoBehaviour
 
                 elements[i].paramUIElements[j].paramNameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.instance.upgradeParams[paramId].name).ToUpper();
 
-                value = result + tempC.possibleVehicles[i].upgrades[paramId] * toAdd;
+                value = result + country.possibleVehicles[i].upgrades[paramId] * toAdd;
                 value = Round(value);
 
                 elements[i].paramUIElements[j].curValueParamText.text = value.ToString();
@@ -129,11 +129,11 @@ public class ChooseArmyMenu : MonoBehaviour
             {
                 case GameType.Deafult:
                     StartBattleButton.gameObject.SetActive(GameController.instance.botController.teamsInfos[0].botsTanks.Count > 0 || GameController.instance.botController.teamsInfos[0].botsSolders.Count > 0);
-                    isAvailabled = tempC.possibleVehicles[i].levelToAvailable <= PlayerData.instance.currentMaxLevel;
+                    isAvailabled = country.possibleVehicles[i].levelToAvailable <= PlayerData.instance.currentMaxLevel;
                     elements[i].lockImage.SetActive(!PlayerData.instance.isDailyMissions && !isAvailabled);
                     if (!isAvailabled && elements[i].GetLockText() != null)
                     {
-                        elements[i].GetLockText().text = (string.Format(MonoSingleton<LocalizationService>.Instance.GetTextByKey("Text.UnlockUnit"), tempC.possibleVehicles[i].levelToAvailable)).ToUpper();
+                        elements[i].GetLockText().text = (string.Format(MonoSingleton<LocalizationService>.Instance.GetTextByKey("Text.UnlockUnit"), country.possibleVehicles[i].levelToAvailable)).ToUpper();
                     }
                     elements[i].selectButton.interactable = PlayerData.instance.isDailyMissions ? true : isAvailabled;
 
@@ -147,7 +147,7 @@ public class ChooseArmyMenu : MonoBehaviour
                     break;
             }
 
-            if (tempC.possibleVehicles[i].pointsCost > pointsCount)
+            if (country.possibleVehicles[i].pointsCost > pointsCount)
             {
                 elements[i].selectButton.interactable = false;
                 elements[i].selectImage.color = notInteractableColor;
@@ -172,7 +172,7 @@ public class ChooseArmyMenu : MonoBehaviour
         {
             if (PlayerData.instance.gameType == GameType.Deafult)
             {
-                elements[j].selectButton.interactable = tempC.possibleVehicles[j].levelToAvailable <= PlayerData.instance.currentMaxLevel;
+                elements[j].selectButton.interactable = country.possibleVehicles[j].levelToAvailable <= PlayerData.instance.currentMaxLevel;
             }
             else
             {
@@ -219,7 +219,7 @@ public class ChooseArmyMenu : MonoBehaviour
     {
         if (selectedElementId >= 0)
         {
-            return tempC.possibleVehicles[selectedElementId].pointsCost <= pointsCount;
+            return country.possibleVehicles[selectedElementId].pointsCost <= pointsCount;
         }
         else
         {

@@ -5,7 +5,7 @@ public class UpgradesMenu : MonoBehaviour
 {
 	public UpgradesUIElement[] elements;
 
-	private Country tempC;
+	private Country country;
 
     public System.Action<int> OnMaxUpgradeLevel;
     public System.Action<int> OnUpgradeCheckMinLevel;
@@ -34,22 +34,22 @@ public class UpgradesMenu : MonoBehaviour
 
 	public void UpdateInfo()
 	{
-		tempC = PlayerData.instance.countrys[PlayerData.instance.selectedCountry];
+		country = PlayerData.instance.countrys[PlayerData.instance.selectedCountry];
 		for (int u = 0; u < elements.Length; u++)
 		{
-			bool isAvailableMachine = tempC.possibleVehicles[u].levelToAvailable <= PlayerData.instance.currentMaxLevel;
+			bool isAvailableMachine = country.possibleVehicles[u].levelToAvailable <= PlayerData.instance.currentMaxLevel;
 			elements[u].lockImage.SetActive(!isAvailableMachine);
 			if (!isAvailableMachine)
 			{
-				elements[u].lockInfoText.text = string.Format(MonoSingleton<LocalizationService>.Instance.GetTextByKey("Text.UnlockUnit"), tempC.possibleVehicles[u].levelToAvailable);
+				elements[u].lockInfoText.text = string.Format(MonoSingleton<LocalizationService>.Instance.GetTextByKey("Text.UnlockUnit"), country.possibleVehicles[u].levelToAvailable);
             }
 
-            elements[u].nameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(tempC.possibleVehicles[u].name).ToUpper();
-            elements[u].avatarImage.sprite = tempC.possibleVehicles[u].avatarSprite;
+            elements[u].nameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(country.possibleVehicles[u].name).ToUpper();
+            elements[u].avatarImage.sprite = country.possibleVehicles[u].avatarSprite;
 
             for (int p = 0; p < elements[u].upgradeParamElements.Length; p++)
 			{
-				float startVal = tempC.possibleVehicles[u].startParams[p];
+				float startVal = country.possibleVehicles[u].startParams[p];
 				if(p == 3)
 				{
 					startVal *= 60;
@@ -63,7 +63,7 @@ public class UpgradesMenu : MonoBehaviour
 
 				elements[u].upgradeParamElements[p].paramNameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.instance.upgradeParams[p].name).ToUpper(); 
 
-				float upgradedVal = startVal + tempC.possibleVehicles[u].upgrades[p] * incrementValue;
+				float upgradedVal = startVal + country.possibleVehicles[u].upgrades[p] * incrementValue;
 
 				upgradedVal = Round(upgradedVal);
 				elements[u].upgradeParamElements[p].curValueParamText.text = upgradedVal.ToString();
@@ -89,7 +89,7 @@ public class UpgradesMenu : MonoBehaviour
                     elements[u].upgradeParamElements[p].SetImage(1f);
                 }
 				
-				float textNext = startVal + (tempC.possibleVehicles[u].upgrades[p]+1)
+				float textNext = startVal + (country.possibleVehicles[u].upgrades[p]+1)
 				                 * incrementValue;
 				
 				textNext = Round(textNext);
@@ -109,32 +109,32 @@ public class UpgradesMenu : MonoBehaviour
 	public void OnUpgradeButtonClick(int vehicleId, int paramId, int price)
 	{
 		int priceToAdd = price;
-		tempC.spendedMoneyForUpgrades += priceToAdd;
+		country.spendedMoneyForUpgrades += priceToAdd;
 		PlayerData.instance.AddMoney(-priceToAdd);
 
 		MenuController.instance.UpdateMoneyTexts();
 
-		tempC.possibleVehicles[vehicleId].upgrades[paramId]++;
+		country.possibleVehicles[vehicleId].upgrades[paramId]++;
 
 		UpdateInfo();
 		PlayerData.instance.SaveData();
 
 		int maxLevel = 0;
 
-		for (int i = 0; i < tempC.possibleVehicles[vehicleId].upgrades.Length; i++)
+		for (int i = 0; i < country.possibleVehicles[vehicleId].upgrades.Length; i++)
 		{
-			maxLevel += tempC.possibleVehicles[vehicleId].upgrades[i];
+			maxLevel += country.possibleVehicles[vehicleId].upgrades[i];
 		}
 
         OnMaxUpgradeLevel?.Invoke(maxLevel);
 
 		int minLevelToVehicel = int.MaxValue;
 		{
-			for (int i = 0; i < tempC.possibleVehicles[vehicleId].upgrades.Length; i++)
+			for (int i = 0; i < country.possibleVehicles[vehicleId].upgrades.Length; i++)
 			{
-				if(tempC.possibleVehicles[vehicleId].upgrades[i] < minLevelToVehicel)
+				if(country.possibleVehicles[vehicleId].upgrades[i] < minLevelToVehicel)
 				{
-					minLevelToVehicel = tempC.possibleVehicles[vehicleId].upgrades[i];
+					minLevelToVehicel = country.possibleVehicles[vehicleId].upgrades[i];
 				}
 			}
 		}
