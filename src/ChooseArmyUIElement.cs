@@ -22,7 +22,7 @@ public class ChooseArmyUIElement : MonoBehaviour
     [HideInInspector]
     public Text lockText;
 
-    private bool flag = false;
+    private bool isFirstClick = false;
 
     void Start () 
     {
@@ -44,7 +44,7 @@ public class ChooseArmyUIElement : MonoBehaviour
 
     private void SetStartInfo()
     {
-        flag = true;
+        isFirstClick = true;
         for (int i = 0; i < paramUIElements.Length; i++)
         {
             paramUIElements[i].parentId = id;
@@ -54,9 +54,9 @@ public class ChooseArmyUIElement : MonoBehaviour
         selectButton.onClick.AddListener(() =>
         {
             chooseArmyMenu.SelectElement(id);
-            if (flag)
+            if (isFirstClick)
             {
-                flag = false;
+                isFirstClick = false;
             }
             AudioManager.instance.PlayTapSound();
         });
