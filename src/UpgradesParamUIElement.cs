@@ -18,7 +18,7 @@ public class UpgradesParamUIElement : MonoBehaviour
 	[Space]
 	public int price;
 
-	private int i;
+	private int unavailableClickCount;
 
 	public bool isButtonAvailable = true;
 
@@ -27,9 +27,9 @@ public class UpgradesParamUIElement : MonoBehaviour
 	{
 		buyUpgradeButton.onClick.AddListener(() =>
 		{
-			if(i>= 2)
+			if(unavailableClickCount>= 2)
 			{
-				i = 0;
+				unavailableClickCount = 0;
                 PoppupController.instance.poppup.ShowInAppWindow();
 			}
 
@@ -42,7 +42,7 @@ public class UpgradesParamUIElement : MonoBehaviour
 			}
 			else
 			{
-				i++;
+				unavailableClickCount++;
 			}
 
 		});
