@@ -71,8 +71,8 @@ public class UpgradesParamUIElement : MonoBehaviour
 
 	private void CheckMaxUpgrade()
 	{
-		bool value = PlayerData.instance.upgradeParams[id].stepsCount > PlayerData.instance.countrys[2].possibleVehicles[parentId].upgrades[id];
-		buyUpgradeButton.gameObject.SetActive(value);
-		incrementValueParamText.gameObject.SetActive(value);
+		bool hasStepsLeft = PlayerData.instance.upgradeParams[id].stepsCount > PlayerData.instance.countrys[2].possibleVehicles[parentId].upgrades[id];
+		buyUpgradeButton.gameObject.SetActive(hasStepsLeft);
+		incrementValueParamText.gameObject.SetActive(hasStepsLeft);
 	}
 }
