@@ -119,14 +119,14 @@ public class UpgradesMenu : MonoBehaviour
 		UpdateInfo();
 		PlayerData.instance.SaveData();
 
-		int maxLevel = 0;
+		int totalUpgradeLevel = 0;
 
 		for (int i = 0; i < country.possibleVehicles[vehicleId].upgrades.Length; i++)
 		{
-			maxLevel += country.possibleVehicles[vehicleId].upgrades[i];
+			totalUpgradeLevel += country.possibleVehicles[vehicleId].upgrades[i];
 		}
 
-        OnMaxUpgradeLevel?.Invoke(maxLevel);
+        OnMaxUpgradeLevel?.Invoke(totalUpgradeLevel);
 
 		int minLevelToVehicel = int.MaxValue;
 		{
