@@ -109,18 +109,18 @@ public class ChooseArmyMenu : MonoBehaviour
 
                 float value;
 
-                float result = country.possibleVehicles[i].startParams[paramId];
+                float startValue = country.possibleVehicles[i].startParams[paramId];
                 if (paramId == 3)
                 {
-                    result *= 60;
+                    startValue *= 60;
                 }
 
-                float toAdd = result / 20;
+                float toAdd = startValue / 20;
                 toAdd = Round(toAdd);
 
                 elements[i].paramUIElements[j].paramNameText.text = MonoSingleton<LocalizationService>.Instance.GetTextByKey(PlayerData.instance.upgradeParams[paramId].name).ToUpper();
 
-                value = result + country.possibleVehicles[i].upgrades[paramId] * toAdd;
+                value = startValue + country.possibleVehicles[i].upgrades[paramId] * toAdd;
                 value = Round(value);
 
                 elements[i].paramUIElements[j].curValueParamText.text = value.ToString();
