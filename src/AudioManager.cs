@@ -43,7 +43,7 @@ public class AudioManager : MonoBehaviour {
     [Space]
     public float volumeForHumanSteps;
     public float volumeForVehicleSteps;
-    private float tempF;
+    private float nearestDistance;
     private float volume;
     private bool isFind = false;
 
@@ -91,17 +91,17 @@ public class AudioManager : MonoBehaviour {
             volume = 0;
             if (vehicleAuidoSources[i].distances.Count > 0)
             {
-                tempF = vehicleAuidoSources[i].maxDistance;
+                nearestDistance = vehicleAuidoSources[i].maxDistance;
                 for (int y = 0; y < vehicleAuidoSources[i].distances.Count; y++)
                 {
-                    if(vehicleAuidoSources[i].distances[y] < tempF)
+                    if(vehicleAuidoSources[i].distances[y] < nearestDistance)
                     {
-                        tempF = vehicleAuidoSources[i].distances[y];
+                        nearestDistance = vehicleAuidoSources[i].distances[y];
                     }
                 }
                 for (int y = 0; y < distancedAudios.Length; y++)
                 {
-                    if(tempF  <= distancedAudios[y].distance)
+                    if(nearestDistance  <= distancedAudios[y].distance)
                     {
                         volume = distancedAudios[y].volume;
                         break;
