@@ -30,10 +30,7 @@ public class CrossPromoBanner : MonoBehaviour {
 
         public string GetUrl()
         {
-            string currentUrl = string.Empty;
-                currentUrl = string.Format("market://details?id={0}", bundle);
-                return currentUrl;
-            
+            return string.Format("market://details?id={0}", bundle);
         }
     }
 
@@ -74,12 +71,10 @@ public class CrossPromoBanner : MonoBehaviour {
 
     IEnumerator ShowBanner()
     {
-        string platform = "Default";
-        platform = "android";
+        string platform = "android";
 
         yield return new WaitForSeconds(delay > 0 ? delay : 0.15f);
-        string url = string.Empty;
-        url += string.Format(bannerServerURL, GetCompanyName(), platform);
+        string url = string.Format(bannerServerURL, GetCompanyName(), platform);
         WWW wwwText = new WWW(url);
         yield return wwwText;
         if (wwwText.text == string.Empty)
