@@ -91,7 +91,7 @@ public class PlayerCameraControl : MonoBehaviour
         {
             averagePos += pos;
         }
-        averagePos /= (float)cameraHistory.Count;
+        averagePos /= cameraHistory.Count;
 
         targetPosition = averagePos;
         cameraTransform.position = Vector3.Slerp(cameraTransform.position, targetPosition, Time.deltaTime * CAMERA_CORRECT_SPEED);
